@@ -1,0 +1,34 @@
+using UnityEngine;
+
+/// <summary>
+/// Shortcuts over IconManager. The None value of either icon enum removes the icon instead of
+/// setting one.
+/// </summary>
+public static class IconManagerExtension
+{
+	public static void SetIcon(this GameObject gObj, IconManager.LabelIcon icon)
+	{
+		if (icon == IconManager.LabelIcon.None)
+			IconManager.RemoveIcon(gObj);
+		else
+			IconManager.SetIcon(gObj, icon);
+	}
+
+	public static void SetIcon(this GameObject gObj, IconManager.Icon icon)
+	{
+		if (icon == IconManager.Icon.None)
+			IconManager.RemoveIcon(gObj);
+		else
+			IconManager.SetIcon(gObj, icon);
+	}
+
+	public static void SetIcon(this GameObject gObj, Texture2D texture)
+	{
+		IconManager.SetIcon(gObj, texture);
+	}
+
+	public static void RemoveIcon(this GameObject gObj)
+	{
+		IconManager.RemoveIcon(gObj);
+	}
+}
