@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using PriveLio;
-using PriveLio.Context;
+using static PriveLio.Context;
 using DG.Tweening;
 using WellaZo;
 using UnityEngine;

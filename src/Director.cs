@@ -1,6 +1,6 @@
 using UnityEngine;
 using PriveLio;
-using PriveLio.Context;
+using static PriveLio.Context;
 
 using Facebook.Unity;
 using WellaZo;
@@ -27,6 +27,9 @@ public class Director : MonoBehaviour
     public enum FREE_TRY_TYPE { NONE, CHARACTER, LINE, BG };
     public int freeTrialItemIndex = -1;
     public int freeTrialTimes = 0;
+
+    public float loadingSceneTypingIntrv = 0.05f;
+    public float loadingSceneTime = 0.5f;
     private static bool sendTokenToAppsFlyer;
 
 

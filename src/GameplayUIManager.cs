@@ -2,17 +2,13 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using Avocado.ACC;
 using PriveLio;
-using PriveLio.Context;
+using static PriveLio.Context;
 using DG.Tweening;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins.Options;
 using WellaZo;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using UnityEngine.Serialization;
 
 public class GameplayUIManager : MonoBehaviour
 {

@@ -3,11 +3,10 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using PriveLio;
-using PriveLio.Context;
+using static PriveLio.Context;
 using System;
 using Random = UnityEngine.Random;
 using DG.Tweening;
-using UnityStandardAssets.ImageEffects;
 using UnityEngine.SceneManagement;
 
 /// <summary>
@@ -253,6 +252,14 @@ public class GrowingPopupHandler : MonoBehaviour
         // which removes the 12 hours from the stage time.
         growingData.havingWater = 1;
         DataSaver.saveData<GrowingData>(growingData, ReferenceBook.GROWING_DATA_NAME);
+
+        // Watering counts for today's daily mission.
+        DailyMissionData missionData = DataSaver.loadData<DailyMissionData>(ReferenceBook.DAILY_MISSION_DATA);
+        if (missionData != null && missionData.missionDate.Date == DateTime.Now.Date)
+        {
+            missionData.isWateringCompleted = true;
+            DataSaver.saveData<DailyMissionData>(missionData, ReferenceBook.DAILY_MISSION_DATA);
+        }
 
         // Matches the length of the watering effect before the pot advances.
         Invoke("AfterWateringEffect", 2.5f);

@@ -1,10 +1,6 @@
 using UnityEngine;
 using WellaZo;
-using GameFilters;
-using UnityStandardAssets.ImageEffects;
 using DG.Tweening;
-using UnityEngine.EventSystems;
-using Holoville.HOTween;
 
 /// <summary>
 /// Parent popup holding the growing and collection tabs and the coin display; one instance is kept

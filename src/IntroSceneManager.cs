@@ -4,7 +4,6 @@ using PriveLio;
 using WellaZo;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityStandardAssets.ImageEffects;
 
 
 /// <summary>

@@ -2,11 +2,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using WellaZo;
-using PriveLio.Analytics;
 using UnityEngine.SceneManagement;
-using GameDataEditor;
 using DG.Tweening;
-using SOVS;
 
 /// <summary>
 /// Shop panel with four tabs: 0 lines, 1 characters, 2 backgrounds, 3 store. The active tab is read
@@ -189,7 +186,7 @@ public class ItemSettingPenelManager : MonoBehaviour {
 				itemImages[1].spriteName = ReferenceBook.characterItems[current].item_name + "idle";
 				itemNameLabel.text = ReferenceBook.characterItems [current].item_showing_name;
 
-				if(ReferenceBook.characterItems [current].seed_level != ItemSetting.seed_level.none){
+				if(ReferenceBook.characterItems [current].seed_level != SEED_LEVEL.BASIC){
 					bonusSeedBadge.SetActive (true);
 				} else {
 					bonusSeedBadge.SetActive (false);
@@ -316,7 +313,7 @@ public class ItemSettingPenelManager : MonoBehaviour {
 			// index used for ownership and bonus lookups.
 			Item item = ReferenceBook.characterItems [saleCharacterList [showingItemNum].item_num];
 
-			if(item.seed_level != ItemSetting.seed_level.none){
+			if(item.seed_level != SEED_LEVEL.BASIC){
 				bonusSeedBadge.SetActive (true);
 			} else {
 				bonusSeedBadge.SetActive (false);

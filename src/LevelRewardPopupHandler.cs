@@ -1,13 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
-using GameDataEditor;
 using UnityEngine;
 using DG.Tweening;
 using PriveLio;
-using PriveLio.Context;
-using UnityEngine.Advertisements;
-using UnityEngine.Audio;
-using SOVS;
+using static PriveLio.Context;
 using WellaZo;
 
 /// <summary>

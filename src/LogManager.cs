@@ -1,7 +1,6 @@
 using UnityEngine;
 using PriveLio.Promotion;
-using PriveLio.Store;
-using PriveLio.Context;
+using static PriveLio.Context;
 
 public static class LogManager
 {

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using PriveLio;
-using PriveLio.Context;
+using static PriveLio.Context;
 using DG.Tweening;
 using WellaZo;
 using UnityEngine;
@@ -235,9 +235,10 @@ public class RandomSeedPopupHandler : MonoBehaviour
 
     IEnumerator SeedGettingEffect()
     {
-        // Publishes the won index to Director for use outside this popup.
-        Director.Instance.isRandomSeedTime = true;
-        Director.Instance.randomSeedIndex = seedNum;
+        // The won character plays as a free trial.
+        Director.currentFreeType = Director.FREE_TRY_TYPE.CHARACTER;
+        Director.Instance.freeTrialItemIndex = seedNum;
+        Director.Instance.freeTrialTimes = 0;
 
         SoundController.Instance.PlaySound(SoundController.Instance.tada, true, 1);
         SoundController.Instance.PlaySound(SoundController.Instance.applause, true, 1);

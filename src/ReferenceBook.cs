@@ -47,6 +47,15 @@ public static class ReferenceBook
 
     public static string FREE_TRY_RECORD = "AVOCADO_FREE_TRY_RECORD";
     public static string GROWING_DATA_NAME = "GrowingAvocadoData";
+
+    public static string DAILY_MISSION_DATA = "AVOCADO_DAILY_MISSION_DATA";
+    public static string DAILY_MISSION_DAYS = "AVOCADO_DAILY_MISSION_DAYS";
+    public static string RANDOM_SEED_ENDTIME = "AVOCADO_RANDOM_SEED_ENDTIME";
+
+    /// <summary>
+    /// Character indices the random seed wheel never offers.
+    /// </summary>
+    public static List<int> nonRandomSeedTarget = new List<int>();
     /// <summary>
     /// Level numbers listed as reward levels.
     /// </summary>
@@ -182,6 +191,18 @@ public static class ReferenceBook
     }
 
     /// <summary>
+    /// Sets, or with isRemove clears, one character's flag in HAVING_CHARACTERS and saves at once.
+    /// </summary>
+    public static void UpdateHavingSeedRecord(int index, bool isRemove = false)
+    {
+        bool[] havingSeeds = PlayerPrefsX.GetBoolArray(HAVING_CHARACTERS, false, 100);
+        havingSeeds[index] = !isRemove;
+
+        PlayerPrefsX.SetBoolArray(HAVING_CHARACTERS, havingSeeds);
+        PlayerPrefs.Save();
+    }
+
+    /// <summary>
     /// Depth-first name search including target itself; returns the first match or null.
     /// </summary>
     public static Transform Search(this Transform target, string name)
@@ -208,6 +229,14 @@ public static class ReferenceBook
     public static Sprite getSeedFaceSprite(int index, string endString = "idle")
     {
         return Resources.Load("GamePlay/SeedFace/" + characterItems[index].item_name + endString, typeof(Sprite)) as Sprite;
+    }
+
+    /// <summary>
+    /// Sprite name of a character's face: its item_name plus a suffix, e.g. "seed_cap_idle".
+    /// </summary>
+    public static string GetSeedSpriteName(int index, string endString)
+    {
+        return characterItems[index].item_name + endString;
     }
 }
 

@@ -3,12 +3,6 @@ using DG.Tweening;
 using System;
 using UnityEngine.SceneManagement;
 
-/// <summary>
-/// The saved USING_BG index casts straight to this enum, and the lowercase name forms the Resources
-/// path. For example, index 2 gives NIGHT and "BG/night", so order matters.
-/// </summary>
-public enum BG_NAME{DAY_SKY, PURPLE_SKY, NIGHT, GALAXY, SUDDEN_SHOWER, EVENING_GLOW};
-
 public class SkyDecorationManager : MonoBehaviour 
 {
 	public GameObject[] defaultClouds;
@@ -55,7 +49,7 @@ public class SkyDecorationManager : MonoBehaviour
 			GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("BG/" + ((BG_NAME)index).ToString().ToLower());
 		}
 
-		if (bg == BG_NAME.DAY_SKY)
+		if (bg == BG_NAME.SKY)
 		{
 			defalutSkyLightEffect.SetActive (true);
 
@@ -133,7 +127,7 @@ public class SkyDecorationManager : MonoBehaviour
 	/// </summary>
 	void Update ()
 	{
-		if (bg == BG_NAME.DAY_SKY)
+		if (bg == BG_NAME.SKY)
 		{
 			if (mainCloud.transform.localPosition.x > 2f)
 			{

@@ -27,4 +27,34 @@ public static class TransformExtensions
         }
         return taggedGameObjects;
     }
+
+    public static void SetLocalPositionX(this Transform transform, float x)
+    {
+        Vector3 position = transform.localPosition;
+        position.x = x;
+        transform.localPosition = position;
+    }
+
+    public static void SetLocalPositionY(this Transform transform, float y)
+    {
+        Vector3 position = transform.localPosition;
+        position.y = y;
+        transform.localPosition = position;
+    }
+
+    public static void SetLocalPositionXY(this Transform transform, float x, float y)
+    {
+        Vector3 position = transform.localPosition;
+        position.x = x;
+        position.y = y;
+        transform.localPosition = position;
+    }
+
+    public static void SetLocalScaleXY(this Transform transform, float x, float y)
+    {
+        Vector3 scale = transform.localScale;
+        scale.x = x;
+        scale.y = y;
+        transform.localScale = scale;
+    }
 }

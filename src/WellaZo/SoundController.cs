@@ -118,6 +118,15 @@ namespace WellaZo
 	    [Header("---- 기프트 팝업리본등장")]
 	    public Sound giftPopupShow;
 
+	    [Header("---- 랜덤 시드 슬롯머신")]
+	    public Sound machineHandle;
+	    public Sound seedPassing;
+	    public Sound tada;
+	    public Sound whistle;
+
+	    [Header("---- 나무 장애물 부딪힐때")]
+	    public Sound woodHit;
+
 
 		[Header("Max number allowed of same sounds playing together")]
 		public int maxSimultaneousSounds = 7;
@@ -264,6 +273,26 @@ namespace WellaZo
             yield return new WaitForSeconds( delay);
 			
 			sound.simultaneousPlayCount--;
+		}
+
+		/// <summary>
+		/// Plays the wood hit unless SFX is off, and calls onEnd once the clip has played (at once
+		/// when SFX is off).
+		/// </summary>
+		public void PlayWoodEffectSound( System.Action onEnd)
+		{
+			StartCoroutine( CRPlayWoodEffectSound( onEnd));
+		}
+
+		IEnumerator CRPlayWoodEffectSound( System.Action onEnd)
+		{
+			if( !IsSFXOff())
+			{
+				PlaySound( woodHit);
+				yield return new WaitForSeconds( woodHit.clip.length);
+			}
+
+			onEnd();
 		}
 
 

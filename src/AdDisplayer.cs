@@ -1,0 +1,38 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Shows the rewarded video for coins and raises CompleteRewardedAdToEarnCoins when it was watched.
+/// </summary>
+public class AdDisplayer : MonoBehaviour
+{
+    public static AdDisplayer Instance { get; private set; }
+
+    public static event Action CompleteRewardedAdToEarnCoins;
+
+    public int rewardedHearts = 1;
+
+    void Awake()
+    {
+        if (Instance)
+        {
+            DestroyImmediate(gameObject);
+        }
+        else
+        {
+            Instance = this;
+            DontDestroyOnLoad(gameObject);
+        }
+    }
+
+    public void ShowRewardedAdToEarnCoins()
+    {
+        PriveLio.Context.AdManager.ShowVideo("EarnCoins", (success) =>
+        {
+            if (success && CompleteRewardedAdToEarnCoins != null)
+            {
+                CompleteRewardedAdToEarnCoins();
+            }
+        }, 0);
+    }
+}
