@@ -31,7 +31,7 @@ namespace UnityEngine
 		public static int targetFrameRate { get; set; } = 60;
 		public static bool runInBackground { get; set; }
 		/// <summary>True once Quit was called; the host stops then.</summary>
-		public static bool isQuitting { get; private set; }
+		public static bool isQuitting { get; set; }
 		public static string lastOpenedURL { get; private set; }
 		public static event Action<string, string, LogType> logMessageReceived;
 

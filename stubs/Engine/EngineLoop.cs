@@ -347,7 +347,7 @@ namespace UnityEngine
 					return copy;
 			}
 			Type type = value.GetType();
-			if (type.IsValueType || depth > 8 || type.Assembly == engineAssembly || type.GetCustomAttribute<SerializableAttribute>() == null) return value;
+			if (type.IsValueType || depth > 8 || type.Assembly == engineAssembly || type.Assembly == typeof(object).Assembly || type.GetCustomAttribute<SerializableAttribute>() == null) return value;
 			object clone = Activator.CreateInstance(type, true);
 			CopyFields(value, clone, map, depth + 1);
 			return clone;
@@ -398,6 +398,13 @@ namespace UnityEngine
 			RunCoroutines(true);
 			SceneManagement.SceneManager.RunPendingLoad();
 			Input.EndFrame();
+		}
+
+		/// <summary>Destroys every object, kept ones too: a fresh start for the host.</summary>
+		public static void DestroyAll()
+		{
+			foreach (GameObject go in Live().Where(g => g.transform.parent == null).ToArray()) DestroyNow(go);
+			pendingDestroys.Clear();
 		}
 
 		/// <summary>Sends OnApplicationQuit to every live behaviour.</summary>
