@@ -42,7 +42,7 @@ public static class Host
 	{
 		string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0 || words[0].StartsWith("#")) return "";
-		var output = new StringBuilder("> " + line.Trim() + "\n");
+		var output = new StringBuilder();
 		float[] numbers = words.Skip(1).Select(w => float.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : float.NaN).ToArray();
 		switch (words[0])
 		{
@@ -74,6 +74,7 @@ public static class Host
 				foreach (GameObject go in EngineLoop.AllObjects().Where(g => g.transform.parent == null && g.activeSelf))
 					if (words.Length < 2 || go.name == words[1]) Show(go, 0, output);
 				if (words.Length > 1 && GameObject.Find(words[1]) is GameObject one && one.transform.parent != null) Show(one, 0, output);
+				if (words.Length > 1 && output.Length == 0) output.Append("no active object " + words[1] + "\n");
 				break;
 			case "prefs":
 				foreach (var pair in PlayerPrefs.All()) output.Append(pair.Key + " = " + Regex.Replace(pair.Value, "(,0)+$", ",0...") + "\n");

@@ -12,6 +12,9 @@ public static class Program
 		Host.Boot();
 		string line;
 		while (!Application.isQuitting && (line = input.ReadLine()) != null)
+		{
+			if (line.Trim().Length > 0) Console.WriteLine("> " + line.Trim());
 			Console.Write(Host.Execute(line));
+		}
 	}
 }
