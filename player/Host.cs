@@ -52,7 +52,8 @@ public static class Host
 			case "press":
 				GameObject target = words.Length > 2 ? GameObject.Find(words[1]) : null;
 				if (target == null) return output.Append("no active object " + (words.Length > 1 ? words[1] : "") + "\n").ToString();
-				target.SendMessage(words[2], words.Length > 3 ? words[3] : null, SendMessageOptions.RequireReceiver);
+				object arg = words.Length > 3 ? (object)GameObject.Find(words[3]) ?? words[3] : null;
+				target.SendMessage(words[2], arg, SendMessageOptions.RequireReceiver);
 				Wait(Frame);
 				break;
 			case "touch":

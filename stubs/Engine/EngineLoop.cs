@@ -98,6 +98,7 @@ namespace UnityEngine
 		{
 			if (arg == null) return p.HasDefaultValue ? p.DefaultValue : (p.ParameterType.IsValueType ? Activator.CreateInstance(p.ParameterType) : null);
 			if (p.ParameterType.IsInstanceOfType(arg)) return arg;
+			if (arg is GameObject go) return typeof(Component).IsAssignableFrom(p.ParameterType) ? go.GetComponent(p.ParameterType) : Coerce(go.name, p);
 			if (p.ParameterType.IsEnum) return Enum.Parse(p.ParameterType, arg.ToString());
 			return Convert.ChangeType(arg, p.ParameterType, System.Globalization.CultureInfo.InvariantCulture);
 		}
