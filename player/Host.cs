@@ -1,6 +1,6 @@
 // The host: Unity's part and no more. It registers the scenes and prefabs, sets the screen, the
 // language and persistentDataPath, loads IntroScene, runs frames at 60 a second and carries out
-// the player's commands: wait, press, touch, draw, tilt, set, show, prefs, scene, quit.
+// the player's commands: wait, press, touch, draw, tilt, set, show, prefs, scene [NAME], quit.
 using System;
 using System.Globalization;
 using System.IO;
@@ -81,6 +81,11 @@ public static class Host
 				foreach (var pair in PlayerPrefs.All()) output.Append(pair.Key + " = " + Regex.Replace(pair.Value, "(,0)+$", ",0...") + "\n");
 				break;
 			case "scene":
+				if (words.Length > 1)
+				{
+					SceneManager.LoadScene(words[1]);
+					Wait(Frame);
+				}
 				output.Append(SceneManager.GetActiveScene().name + "\n");
 				break;
 			case "quit":

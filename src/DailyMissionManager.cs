@@ -174,7 +174,7 @@ public class DailyMissionManager : MonoBehaviour
 			switch (data.secondMissionType)
 			{
 				case (int)SECOND_MISSION.SEED:
-					data.secondMissionTargetNum = Random.Range(14, 50);
+					data.secondMissionTargetNum = Random.Range(14, ReferenceBook.characterItems.Count);
 					break;
 				case (int)SECOND_MISSION.BRUSH:
 					data.secondMissionTargetNum = Random.Range(2, 5);
@@ -198,7 +198,7 @@ public class DailyMissionManager : MonoBehaviour
 				switch (data.secondMissionType)
 				{
 					case (int)SECOND_MISSION.SEED:
-						data.secondMissionTargetNum = Random.Range(14, 50);
+						data.secondMissionTargetNum = Random.Range(14, ReferenceBook.characterItems.Count);
 						break;
 					case (int)SECOND_MISSION.BRUSH:
 						data.secondMissionTargetNum = Random.Range(2, 5);

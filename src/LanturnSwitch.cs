@@ -4,7 +4,7 @@ using DG.Tweening;
 using WellaZo;
 
 /// <summary>
-/// Marks itself on the first "Ball" collision; the flag stops the branch from running again.
+/// Flattens itself away on the first "Ball" collision; the flag stops it from starting again.
 /// </summary>
 public class LanturnSwitch : MonoBehaviour
 {
@@ -19,6 +19,7 @@ public class LanturnSwitch : MonoBehaviour
             if (!isScaled)
             {
                 isScaled = true;
+                StartCoroutine(ScaleDown());
             }
         }
     }

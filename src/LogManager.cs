@@ -29,7 +29,7 @@ public static class LogManager
                 shouldShow = true;
         }
             
-        if (shouldShow == false)
+        if (shouldShow == true)
         {
             // A positive zone delay locks the scene for that many seconds, and unlocks it just
             // before the interstitial is requested.

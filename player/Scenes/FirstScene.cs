@@ -1,7 +1,7 @@
 // FirstScene: the level menu. LevelSelectionUIManager with every field wired, and the popups it
-// and their buttons reach: settings, item settings with its store tab, daily reward, growing pot
-// and collection, skip level, not enough coins, quit, daily missions, the main screen's free-coin
-// button, the intro area and the fader. Popups start inactive; the game opens them.
+// and their buttons reach: settings, item settings with its store tab and coin-pack list, daily
+// reward, growing pot and collection, skip level, not enough coins, quit, daily missions, the main
+// screen's free-coin button, the intro area and the fader. Popups start inactive; the game opens them.
 using System;
 using UnityEngine;
 using B = Build;
@@ -10,6 +10,9 @@ public static class FirstScene
 {
 	/// <summary>GrowingPopupHandler.growingTrees: eight pot stages, prefab assets made once.</summary>
 	static GameObject[] potStages;
+
+	/// <summary>StoreUIController's coin-pack prefab, made once.</summary>
+	static GameObject coinPack;
 
 	public static void Build()
 	{
@@ -99,6 +102,12 @@ public static class FirstScene
 		GameObject fader = B.Obj("Fader");
 		B.Renderer(fader, "Blank").color = Color.black;
 		ui.fader = fader.AddComponent<FadeController>();
+
+		// The intro panel's clip: the seed drops in, its sound events call PlaySoundWithAnimation.
+		ui.introPanel.AddComponent<PlaySoundWithAnimation>();
+		Animator seedDrop = ui.introPanel.AddComponent<Animator>();
+		seedDrop.AddState("SeedDrop", 3f, false, (1f, "PlayDroppingSeedAtIntro"), (1.6f, "PlayDroppingSeedAtIntro2"));
+		seedDrop.defaultState = "SeedDrop";
 	}
 
 	static T Add<T>(string name, Transform parent, bool active = true) where T : Component =>
@@ -186,7 +195,24 @@ public static class FirstScene
 			if (i == 1) store.coin35Obj = tile.gameObject;
 			if (i == 2) store.coin190Obj = tile.gameObject;
 		}
+
+		// The coin-pack list: StoreUIController fills its Panel with InAppPurchaser's packs.
+		WellaZo.StoreUIController packList = Add<WellaZo.StoreUIController>("StoreUI", items.selectors[3].transform);
+		B.Obj("Panel", packList.transform);
+		packList.packPrefab = CoinPack();
 		return items.gameObject;
+	}
+
+	/// <summary>StoreUIController.packPrefab: "Value" and "PriceString" texts and a Button, a prefab asset made once.</summary>
+	static GameObject CoinPack()
+	{
+		if (coinPack != null) return coinPack;
+		coinPack = B.Obj("CoinPack");
+		Add<UnityEngine.UI.Text>("Value", coinPack.transform);
+		Add<UnityEngine.UI.Text>("PriceString", coinPack.transform);
+		coinPack.AddComponent<UnityEngine.UI.Button>();
+		EngineLoop.MakeAsset(coinPack);
+		return coinPack;
 	}
 
 	static DailyRewardPopupHandler DailyReward()

@@ -338,6 +338,8 @@ namespace UnityEngine
 				case null: return null;
 				case Object o: return map.TryGetValue(o, out Object m) ? m : o;
 				case string _: return value;
+				// Listeners added at run time are not serialized: a clone's event starts empty.
+				case UnityEngine.Events.UnityEvent e: return Activator.CreateInstance(e.GetType(), true);
 				case Array a:
 					var arr = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
 					for (int i = 0; i < a.Length; i++) arr.SetValue(Remap(a.GetValue(i), map, depth), i);

@@ -43,5 +43,8 @@ namespace UnityEngine.UI
 		public class ButtonClickedEvent : UnityEvent { }
 		public ButtonClickedEvent onClick = new ButtonClickedEvent();
 		public bool interactable = true;
+
+		/// <summary>A tap: runs onClick when interactable (the host's press sends it).</summary>
+		void Press() { if (interactable) onClick.Invoke(); }
 	}
 }
