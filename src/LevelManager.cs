@@ -826,8 +826,7 @@ public class LevelManager : MonoBehaviour
         string levelsSolved = PlayerPrefs.GetString("LevelsSolved");
 
         int maxLevel = PlayerPrefs.GetInt(ReferenceBook.MAX_SOLVED_LEVEL, 0);
-        // MAX_SOLVED_LEVEL only rises here. The first-solve branch below then writes 1 over it,
-        // regardless of which level was solved.
+        // MAX_SOLVED_LEVEL only rises here.
         if (level > maxLevel)
         {
             PlayerPrefs.SetInt(ReferenceBook.MAX_SOLVED_LEVEL, level);
@@ -841,7 +840,6 @@ public class LevelManager : MonoBehaviour
             PlayerPrefs.SetString("LevelsSolved", levelsSolved);
             Debug.Log(" ___ level : " + level);
 
-            PlayerPrefs.SetInt(ReferenceBook.MAX_SOLVED_LEVEL, 1);
             PlayerPrefs.Save();
         }
         else

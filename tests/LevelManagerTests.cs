@@ -32,5 +32,17 @@ public class LevelManagerTests
         Assert.Equal(3, stars[4]);
         Assert.Equal(2, stars[1]);
         Assert.Equal("2;5;9", PlayerPrefs.GetString("LevelsSolved"));
+        Assert.Equal(9, PlayerPrefs.GetInt(ReferenceBook.MAX_SOLVED_LEVEL));
+    }
+
+    [Fact]
+    public void FirstSolveAfterSkippedLevelsKeepsTheHighestLevel()
+    {
+        PlayerPrefs.SetInt(ReferenceBook.MAX_SOLVED_LEVEL, 3);
+
+        Solve(4, 2);
+
+        Assert.Equal(4, PlayerPrefs.GetInt(ReferenceBook.MAX_SOLVED_LEVEL));
+        Assert.Equal("4", PlayerPrefs.GetString("LevelsSolved"));
     }
 }

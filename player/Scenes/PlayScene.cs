@@ -14,6 +14,7 @@ public static class PlayScene
 		gm.hintPrefab = Prefabs.Hint;
 		gm.wrongLine = LineChecker();
 		Make.Obj("LevelManager").AddComponent<LevelManager>();
+		Make.Obj("LevelSceneGravityChecker").AddComponent<LevelSceneGravityChecker>();
 		Sky();
 
 		Transform root = Make.Obj("UI Root").transform;
