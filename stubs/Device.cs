@@ -45,11 +45,6 @@ namespace Device
 		{
 			if (pending.Remove(id)) Debug.Log("[Notifications] cancelled #" + id);
 		}
-
-		public static void CancelAll()
-		{
-			pending.Clear();
-		}
 	}
 
 	public static class ShareSheet

@@ -95,8 +95,6 @@ public class TweenAlpha : MonoBehaviour
 
 	public void PlayForward() { Play(true); }
 
-	public void PlayReverse() { Play(false); }
-
 	public void Play(bool forward)
 	{
 		direction = forward ? 1 : -1;

@@ -25,11 +25,6 @@ namespace UnityEngine
 		public static string dataPath => Path.Combine(Directory.GetCurrentDirectory(), "Assets");
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
-		public static bool isEditor => false;
-		public static bool isMobilePlatform => true;
-		public static string version => "1.0";
-		public static int targetFrameRate { get; set; } = 60;
-		public static bool runInBackground { get; set; }
 		/// <summary>True once Quit was called; the host stops then.</summary>
 		public static bool isQuitting { get; set; }
 		public static string lastOpenedURL { get; private set; }
@@ -151,7 +146,6 @@ namespace UnityEngine
 		public static T[] LoadAll<T>(string path) where T : Object =>
 			registered.Where(p => p.Key.StartsWith(path) && p.Value is T).Select(p => (T)p.Value).ToArray();
 
-		public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { isDone = true };
 	}
 
 	public static class JsonUtility
@@ -170,11 +164,6 @@ namespace UnityEngine
 			object target = Activator.CreateInstance(type, true);
 			Read(JsonNode.Parse(json), ref target, type, 0);
 			return target;
-		}
-		public static void FromJsonOverwrite(string json, object objectToOverwrite)
-		{
-			object target = objectToOverwrite;
-			Read(JsonNode.Parse(json), ref target, target.GetType(), 0);
 		}
 
 		/// <summary>Unity's rule: public or [SerializeField], not static, const, readonly or [NonSerialized].</summary>
@@ -272,15 +261,12 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static bool isDebugBuild => true;
 		public static void Log(object message) => Write(message, LogType.Log);
 		public static void Log(object message, Object context) => Write(message, LogType.Log);
-		public static void LogFormat(string format, params object[] args) => Write(string.Format(format, args), LogType.Log);
 		public static void LogWarning(object message) => Write(message, LogType.Warning);
 		public static void LogWarning(object message, Object context) => Write(message, LogType.Warning);
 		public static void LogError(object message) => Write(message, LogType.Error);
 		public static void LogError(object message, Object context) => Write(message, LogType.Error);
-		public static void LogErrorFormat(string format, params object[] args) => Write(string.Format(format, args), LogType.Error);
 		public static void LogException(Exception e) => Write(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace, LogType.Exception);
 		public static void DrawLine(Vector3 start, Vector3 end) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }

@@ -373,7 +373,6 @@ namespace UnityEngine
 		{
 			frame++;
 			Time.Advance(deltaTime);
-			Input.BeginFrame();
 
 			foreach (GameObject go in Live())
 				foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToArray())
@@ -426,11 +425,8 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float unscaledTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
-		public static float timeSinceLevelLoad => time - levelLoadTime;
 		public static float timeScale { get; set; } = 1f;
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static int frameCount { get; private set; }
-		internal static float levelLoadTime;
 
 		internal static void Advance(float dt)
 		{

@@ -10,7 +10,6 @@ namespace UnityEngine
 {
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 	public enum Space { World, Self }
-	public enum HideFlags { None = 0, HideAndDontSave = 61 }
 
 	public class Object
 	{
@@ -20,8 +19,6 @@ namespace UnityEngine
 		[NonSerialized] string objectName = "";
 
 		public virtual string name { get => objectName; set => objectName = value; }
-		public HideFlags hideFlags { get; set; }
-		public int GetInstanceID() => instanceId;
 
 		static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
 		public static bool operator ==(Object a, Object b) => IsNull(a) || IsNull(b) ? IsNull(a) && IsNull(b) : ReferenceEquals(a, b);
@@ -175,7 +172,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
 		public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
 		public static GameObject[] FindGameObjectsWithTag(string tag) => EngineLoop.Live().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
 	}
@@ -284,8 +280,6 @@ namespace UnityEngine
 		[NonSerialized] internal List<Coroutine> coroutines = new List<Coroutine>();
 		[NonSerialized] internal List<EngineLoop.Timer> invokes = new List<EngineLoop.Timer>();
 
-		public bool useGUILayout { get; set; }
-
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			if (routine == null) return null;
@@ -327,13 +321,10 @@ namespace UnityEngine
 		}
 
 		public void Invoke(string methodName, float time) => invokes.Add(new EngineLoop.Timer(methodName, Time.time + time, -1));
-		public void InvokeRepeating(string methodName, float time, float repeatRate) => invokes.Add(new EngineLoop.Timer(methodName, Time.time + time, repeatRate));
 		public void CancelInvoke() => invokes.Clear();
 		public void CancelInvoke(string methodName) => invokes.RemoveAll(t => t.method == methodName);
 		public bool IsInvoking(string methodName) => invokes.Any(t => t.method == methodName);
 		public bool IsInvoking() => invokes.Count > 0;
-
-		public static void print(object message) => Debug.Log(message);
 	}
 
 	public class Transform : Component, IEnumerable
@@ -349,10 +340,6 @@ namespace UnityEngine
 		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
 		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
-		public int GetSiblingIndex() => parentTransform == null ? 0 : parentTransform.children.IndexOf(this);
-		public void SetAsLastSibling() { if (parentTransform != null) { parentTransform.children.Remove(this); parentTransform.children.Add(this); } }
-		public void SetAsFirstSibling() { if (parentTransform != null) { parentTransform.children.Remove(this); parentTransform.children.Insert(0, this); } }
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentTransform) if (t == p) return true; return false; }
 
 		public void SetParent(Transform p) => SetParent(p, true);
 		public void SetParent(Transform p, bool worldPositionStays)
@@ -383,7 +370,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string n) => Find(n);
 
 		public Vector3 localPosition { get => localPos; set => localPos = value; }
 		public Quaternion localRotation { get => localRot; set => localRot = value; }
@@ -400,7 +386,6 @@ namespace UnityEngine
 		public Vector3 TransformPoint(Vector3 p) { Vector3 q = LocalToParent(p); return parentTransform == null ? q : parentTransform.TransformPoint(q); }
 		public Vector3 InverseTransformPoint(Vector3 p) => ParentToLocal(parentTransform == null ? p : parentTransform.InverseTransformPoint(p));
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
 		public Vector3 position
 		{
@@ -430,6 +415,5 @@ namespace UnityEngine
 		public void Translate(Vector3 t) => Translate(t, Space.Self);
 		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
 		public void Translate(Vector3 t, Space relativeTo) => position += relativeTo == Space.Self ? TransformDirection(t) : t;
-		public void LookAt(Transform target) { }
 	}
 }

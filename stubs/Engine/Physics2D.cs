@@ -15,13 +15,11 @@ namespace UnityEngine
 	public class Rigidbody2D : Component
 	{
 		public RigidbodyType2D bodyType { get; set; } = RigidbodyType2D.Dynamic;
-		public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
 		public Vector2 velocity { get; set; }
 		public float angularVelocity { get; set; }
 		public float gravityScale { get; set; } = 1f;
 		public float mass { get; set; } = 1f;
 		public float drag { get; set; }
-		public float angularDrag { get; set; } = 0.05f;
 		public bool simulated { get; set; } = true;
 		public bool freezeRotation { get; set; }
 		public RigidbodyConstraints2D constraints { get; set; }
@@ -35,24 +33,11 @@ namespace UnityEngine
 		{
 			if (mode == ForceMode2D.Force) pendingForce += force; else pendingImpulse += force;
 		}
-		public void MovePosition(Vector2 p) => position = p;
-		public void MoveRotation(float angle) => rotation = angle;
-		public void Sleep() => velocity = Vector2.zero;
-		public void WakeUp() { }
-		public bool IsSleeping() => false;
-	}
-
-	public class PhysicsMaterial2D : Object
-	{
-		public float bounciness;
-		public float friction;
 	}
 
 	public struct ContactFilter2D
 	{
 		public bool useTriggers;
-		public bool useLayerMask;
-		public static ContactFilter2D NoFilter() => new ContactFilter2D { useTriggers = true };
 	}
 
 	public struct ContactPoint2D
@@ -67,14 +52,10 @@ namespace UnityEngine
 	{
 		public Collider2D collider { get; internal set; }
 		public Collider2D otherCollider { get; internal set; }
-		public Rigidbody2D rigidbody => collider.attachedRigidbody;
-		public Rigidbody2D otherRigidbody => otherCollider.attachedRigidbody;
 		public GameObject gameObject => collider.gameObject;
 		public Transform transform => collider.transform;
 		public Vector2 relativeVelocity { get; internal set; }
 		public ContactPoint2D[] contacts { get; internal set; }
-		public int contactCount => contacts.Length;
-		public ContactPoint2D GetContact(int index) => contacts[index];
 	}
 
 	/// <summary>A collider's shape in world space: a circle, a convex polygon or a thick polyline.</summary>
@@ -91,8 +72,6 @@ namespace UnityEngine
 	{
 		public bool isTrigger;
 		public Vector2 offset;
-		public PhysicsMaterial2D sharedMaterial;
-		public bool usedByEffector;
 
 		public Rigidbody2D attachedRigidbody => gameObject.GetComponentInParent<Rigidbody2D>();
 		internal abstract Shape WorldShape();
@@ -111,7 +90,6 @@ namespace UnityEngine
 		}
 
 		public bool OverlapPoint(Vector2 point) => Physics2D.Contact(new Shape { kind = Shape.Kind.Circle, center = point, radius = 0.001f }, WorldShape(), out _, out float depth) && depth > 0;
-		public bool IsTouching(Collider2D other) => other != null && Physics2D.Contact(WorldShape(), other.WorldShape(), out _, out float depth) && depth > -Physics2D.skin;
 
 		/// <summary>Colliders overlapping this one, other than those of its own body; triggers only when the filter asks.</summary>
 		public int OverlapCollider(ContactFilter2D contactFilter, Collider2D[] results)
@@ -166,7 +144,6 @@ namespace UnityEngine
 	{
 		public Vector2[] points = { new Vector2(-0.5f, 0), new Vector2(0.5f, 0) };
 		public float edgeRadius;
-		public int pointCount => points.Length;
 		internal override Shape WorldShape() =>
 			new Shape { kind = Shape.Kind.Line, radius = Math.Max(edgeRadius, 0.02f), points = points.Select(p => (Vector2)transform.TransformPoint(p + offset)).ToArray() };
 	}
@@ -178,7 +155,6 @@ namespace UnityEngine
 	public static class Physics2D
 	{
 		public static Vector2 gravity { get; set; } = new Vector2(0, -9.81f);
-		public static bool queriesHitTriggers { get; set; } = true;
 		internal const float skin = 0.01f;
 
 		static readonly HashSet<(Collider2D, Collider2D)> triggerPairs = new HashSet<(Collider2D, Collider2D)>();

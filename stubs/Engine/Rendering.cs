@@ -13,16 +13,9 @@ namespace UnityEngine
 	public enum RenderTextureFormat { ARGB32 = 0, Default = 7 }
 	public enum SpriteDrawMode { Simple, Sliced, Tiled }
 
-	public class Material : Object { public Color color = Color.white; }
-
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public int sortingOrder;
-		public string sortingLayerName = "Default";
-		public Material material = new Material();
-		public Material sharedMaterial;
-		public bool isVisible => enabled && gameObject.activeInHierarchy;
 		public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
 	}
 
@@ -41,7 +34,6 @@ namespace UnityEngine
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX, flipY;
 		public SpriteDrawMode drawMode;
 		Vector2 drawSize = Vector2.one;
 		public Vector2 size { get => drawSize; set => drawSize = value; }
@@ -62,16 +54,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class LineRenderer : Renderer
-	{
-		public int positionCount;
-		public float startWidth, endWidth;
-		public Color startColor = Color.white, endColor = Color.white;
-		readonly List<Vector3> positions = new List<Vector3>();
-		public void SetPosition(int index, Vector3 p) { while (positions.Count <= index) positions.Add(Vector3.zero); positions[index] = p; }
-		public Vector3 GetPosition(int index) => positions[index];
-	}
-
 	public class Texture : Object
 	{
 		public virtual int width { get; protected set; }
@@ -84,13 +66,6 @@ namespace UnityEngine
 		public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
 		public void ReadPixels(Rect source, int destX, int destY) { }
 		public void Apply() { }
-		public bool LoadImage(byte[] data)
-		{
-			if (data == null || data.Length < 24) return false;
-			width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
-			height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
-			return true;
-		}
 		public byte[] EncodeToPNG() => Png.Blank(width, height);
 	}
 
@@ -99,7 +74,6 @@ namespace UnityEngine
 		public static RenderTexture active { get; set; }
 		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
 		public RenderTexture(int width, int height, int depth, RenderTextureFormat format) : this(width, height, depth) { }
-		public void Release() { }
 	}
 
 	public static class ScreenCapture
@@ -107,7 +81,6 @@ namespace UnityEngine
 		/// <summary>Writes a blank PNG of the screen's size; a relative name lands in persistentDataPath, as on a phone.</summary>
 		public static void CaptureScreenshot(string filename) =>
 			File.WriteAllBytes(Path.Combine(Application.persistentDataPath, filename), Png.Blank(Screen.width, Screen.height));
-		public static Texture2D CaptureScreenshotAsTexture() => new Texture2D(Screen.width, Screen.height);
 	}
 
 	/// <summary>A transparent PNG of a given size (the format needs real zlib data and checksums).</summary>
@@ -177,7 +150,6 @@ namespace UnityEngine
 			states = new Dictionary<string, State>(states) { [name] = new State { length = length, loop = loop, events = events.ToList() } };
 		}
 
-		public string currentState => playing ? current : null;
 		public void Play(string stateName) => Play(stateName, -1, 0f);
 		public void Play(string stateName, int layer) => Play(stateName, layer, 0f);
 		public void Play(string stateName, int layer, float normalizedTime)
@@ -188,11 +160,7 @@ namespace UnityEngine
 		}
 		public void SetBool(string name, bool value) => parameters[name] = value;
 		public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
-		public void SetTrigger(string name) => parameters[name] = true;
-		public void ResetTrigger(string name) => parameters.Remove(name);
-		public void SetInteger(string name, int value) => parameters[name] = value;
 		public void SetFloat(string name, float value) => parameters[name] = value;
-		public void Rebind() { }
 
 		internal override void OnActivated(bool active)
 		{
@@ -262,7 +230,6 @@ namespace UnityEngine
 		public MainModule main => new MainModule(this);
 		public EmissionModule emission => new EmissionModule(this);
 		public bool isPlaying => playing && gameObject.activeInHierarchy;
-		public bool isStopped => !playing;
 		public void Play() => playing = true;
 		public void Play(bool withChildren) => playing = true;
 		public void Stop() => playing = false;
@@ -274,8 +241,6 @@ namespace UnityEngine
 	public class AudioClip : Object
 	{
 		public float length = 1f;
-		public int samples => (int)(length * frequency);
-		public int frequency = 44100;
 		public static AudioClip Create(string name, float length) => new AudioClip { name = name, length = length };
 	}
 

@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		public bool isDone { get; internal set; }
 		public float progress => isDone ? 1f : 0f;
-		public bool allowSceneActivation { get; set; } = true;
 	}
 }
 
@@ -22,7 +21,6 @@ namespace UnityEngine.SceneManagement
 	{
 		public string name { get; internal set; }
 		public int buildIndex { get; internal set; }
-		public bool IsValid() => name != null;
 	}
 
 	public static class SceneManager
@@ -71,7 +69,6 @@ namespace UnityEngine.SceneManagement
 			var (name, op) = pending.Value;
 			pending = null;
 			active = new Scene { name = name, buildIndex = order.IndexOf(name) };
-			Time.levelLoadTime = Time.time;
 			EngineLoop.LoadScene(scenes[name]);
 			op.isDone = true;
 			sceneLoaded?.Invoke(active, LoadSceneMode.Single);
