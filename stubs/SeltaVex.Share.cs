@@ -20,7 +20,7 @@ namespace SeltaVex
 		}
 
 		/// <summary>Where feedback goes.</summary>
-		public static string FeedbackAddress = "support@privelio.com";
+		public static string FeedbackAddress = "feedback@example.com";
 
 		/// <summary>The last mail SendFeedback composed (null before the first).</summary>
 		public static Mail LastMail { get; private set; }
