@@ -22,7 +22,7 @@ public class MenuRulesTests
     {
         try
         {
-            List<string> lines = Menu.Logs(() =>
+            List<string> lines = TestHost.Logs(() =>
             {
                 TestHost.Boot();
                 BMGDPR.InEU = eu;

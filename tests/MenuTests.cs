@@ -33,17 +33,6 @@ static class Menu
     public static int Stars() => Regex.Matches(Show("MainScreen"), @"^\s+Star\d", RegexOptions.Multiline).Count;
     public static int Coins => ReferenceBook.CoinInt;
 
-    /// <summary>Runs the action and gives back the Debug.Log lines it wrote.</summary>
-    public static List<string> Logs(Action action)
-    {
-        var lines = new List<string>();
-        Action<string, string, LogType> add = (message, stack, type) => lines.Add(message);
-        Application.logMessageReceived += add;
-        try { action(); }
-        finally { Application.logMessageReceived -= add; }
-        return lines;
-    }
-
     public static GrowingData Pot => DataSaver.loadData<GrowingData>(ReferenceBook.GROWING_DATA_NAME);
     public static DailyMissionData Missions => DataSaver.loadData<DailyMissionData>(ReferenceBook.DAILY_MISSION_DATA);
 
@@ -66,7 +55,7 @@ public class MenuTests
     {
         ReferenceBook.characterItems.Clear();
         string scenes = "";
-        List<string> lines = Menu.Logs(() =>
+        List<string> lines = TestHost.Logs(() =>
         {
             TestHost.Boot();
             scenes = TestHost.Run("scene", "wait 4", "scene", "wait 6", "scene");
@@ -79,7 +68,7 @@ public class MenuTests
         Assert.Equal(40, ReferenceBook.characterItems.Count);
 
         Director.isGameStarted = false;
-        lines = Menu.Logs(() => { Host.Boot(Application.persistentDataPath); TestHost.Run("wait 4"); });
+        lines = TestHost.Logs(() => { Host.Boot(Application.persistentDataPath); TestHost.Run("wait 4"); });
         Assert.DoesNotContain(lines, line => line.StartsWith("[Notifications] scheduled #1"));
     }
 
@@ -145,7 +134,7 @@ public class MenuTests
         Assert.True(music.isPlaying);
         Assert.Same(SoundController.Instance.background.clip, music.clip);
 
-        List<string> lines = Menu.Logs(() => TestHost.Run("press SettingUI SendFeedBackBtn"));
+        List<string> lines = TestHost.Logs(() => TestHost.Run("press SettingUI SendFeedBackBtn"));
         Assert.Contains(lines, line => line.StartsWith("[Mail] compose to " + SeltaVex.Share.FeedbackAddress));
 
         TestHost.Run("press LevelSelectionUIManager CloseSettingPopup", "wait 1");
@@ -218,7 +207,7 @@ public class MenuTests
         Assert.Equal(5, Regex.Matches(Menu.Show("StoreUI"), "CoinPack").Count);
         Assert.Contains("text=\"2065\"", Menu.Show("StoreUI"));
 
-        List<string> lines = Menu.Logs(() => TestHost.Run("press StorePopup BuyCoins StoreItem_COIN_35",
+        List<string> lines = TestHost.Logs(() => TestHost.Run("press StorePopup BuyCoins StoreItem_COIN_35",
             "press StorePopup BuyAdsFree", "press StorePopup RestoreBtn", "press CoinPack(Clone) Press", "wait 1"));
 
         Assert.Contains(lines, line => line.StartsWith("[Billing]") && line.EndsWith(".35coins (consumable): not paid"));

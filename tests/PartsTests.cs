@@ -11,24 +11,13 @@ using Object = UnityEngine.Object;
 /// <summary>LogManager and the small parts: through the scenes that hold them, else on objects built here in the quiet LevelEditor scene.</summary>
 public class PartsTests
 {
-    /// <summary>Runs the action and gives back the Debug.Log lines it wrote.</summary>
-    static List<string> Logs(Action action)
-    {
-        var lines = new List<string>();
-        Action<string, string, LogType> add = (message, stack, type) => lines.Add(message);
-        Application.logMessageReceived += add;
-        try { action(); }
-        finally { Application.logMessageReceived -= add; }
-        return lines;
-    }
-
     static string LastSound() => SoundController.Instance.GetComponent<AudioSource>().lastOneShot?.name;
 
     [Fact]
     public void LogManagerLogsScenesPopupsAndBootTimeOnce()
     {
         TestHost.Boot();
-        List<string> lines = Logs(() =>
+        List<string> lines = TestHost.Logs(() =>
         {
             LogManager.ChangeTo("FirstScene");
             LogManager.ShowPopup("SettingPopup");
@@ -45,7 +34,7 @@ public class PartsTests
     public void SendClearLogLogsTheWinAndTheItemsInUse()
     {
         TestHost.Boot();
-        List<string> lines = Logs(() => TestHost.Run("scene PlayScene", "draw 204 810 1500 324", "wait 5"));
+        List<string> lines = TestHost.Logs(() => TestHost.Run("scene PlayScene", "draw 204 810 1500 324", "wait 5"));
 
         Assert.Single(lines, line => line.StartsWith("[DWATT] ClearState: 1, ") && line.EndsWith(", 1, 0"));
         Assert.Contains("[DWATT] UsingItems: 1, 0, 0, 0", lines);
@@ -67,7 +56,7 @@ public class PartsTests
         PlayerPrefs.SetInt(UncleBill.RichKey, rich ? 1 : 0);
         try
         {
-            List<string> lines = Logs(() =>
+            List<string> lines = TestHost.Logs(() =>
             {
                 LogManager.ShowAd("LevelEnd");
                 Assert.Equal(shown && delay > 0, Scene.IsLocked);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -26,4 +27,15 @@ static class TestHost
     }
 
     public static string Run(params string[] lines) => string.Concat(lines.Select(Host.Execute));
+
+    /// <summary>Runs the action and gives back the Debug.Log lines it wrote.</summary>
+    public static List<string> Logs(Action action)
+    {
+        var lines = new List<string>();
+        Action<string, string, LogType> add = (message, stack, type) => lines.Add(message);
+        Application.logMessageReceived += add;
+        try { action(); }
+        finally { Application.logMessageReceived -= add; }
+        return lines;
+    }
 }
