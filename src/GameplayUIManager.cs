@@ -99,6 +99,7 @@ public class GameplayUIManager : MonoBehaviour
         btnRestart.SetActive(true);
         btnSmallRetry.SetActive(false);
         loadingPanel.SetActive(false);
+        levelText.text = "Level " + GameManager.levelLoaded;
         #endregion
 
         #region === bgm 재생 ===
