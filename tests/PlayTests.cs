@@ -16,7 +16,7 @@ public class PlayTests : IDisposable
     {
         Play.Boot();
         string loading = TestHost.Run("wait 6", "press LevelSelectionUIManager PlayGame", "wait 0.5", "show LoadingLabel");
-        string level = TestHost.Run("wait 4", "scene", "show Seed(Clone)", "show StarC");
+        string level = TestHost.Run("wait 4", "scene", "show Seed(Clone)", "show StarC", "show LevelText");
         string pen = TestHost.Run("touch down 204 810", "touch move 852 567", "touch move 1500 324", "show Pen");
         string faded = TestHost.Run("touch up 1500 324", "wait 0.5", "show Pen");
         string end = TestHost.Run("wait 5", "show GameEndUI", "prefs");
@@ -25,6 +25,7 @@ public class PlayTests : IDisposable
         Assert.Contains("PlayScene", level);
         Assert.Contains("Seed(Clone) (-6, 3.5)", level);
         Assert.Contains("StarC (3, -0.85)", level);
+        Assert.Contains("LevelText (0, 0) label=\"Level 1\"", level);
         Assert.Contains("Pen (", pen);
         Assert.Contains("sprite=basic_brush", pen);
         Assert.Contains("no active object Pen", faded);
