@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Shows the rewarded video for coins and raises CompleteRewardedAdToEarnCoins when it was watched.
+/// Shows the rewarded video for coins; when it was watched, credits rewardedHearts coins and raises CompleteRewardedAdToEarnCoins.
 /// </summary>
 public class AdDisplayer : MonoBehaviour
 {
@@ -29,7 +29,12 @@ public class AdDisplayer : MonoBehaviour
     {
         PriveLio.Context.AdManager.ShowVideo("EarnCoins", (success) =>
         {
-            if (success && CompleteRewardedAdToEarnCoins != null)
+            if (!success)
+            {
+                return;
+            }
+            ReferenceBook.UpdateCoinRecord(rewardedHearts);
+            if (CompleteRewardedAdToEarnCoins != null)
             {
                 CompleteRewardedAdToEarnCoins();
             }

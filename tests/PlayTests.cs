@@ -296,6 +296,11 @@ public class PlayTests : IDisposable
         TestHost.Run("press GameplayUI WatchRewardedAd");
         Assert.Contains(Play.Log, l => l.Contains("video 'EarnCoins': watched"));
         Assert.Equal(SoundController.Instance.ping.clip, SoundController.Instance.GetComponent<AudioSource>().lastOneShot);
+        Assert.Equal(AdDisplayer.Instance.rewardedHearts, ReferenceBook.CoinInt);
+
+        AdManagerV3.VideoAvailable = false;
+        TestHost.Run("press GameplayUI WatchRewardedAd");
+        Assert.Equal(AdDisplayer.Instance.rewardedHearts, ReferenceBook.CoinInt);
     }
 }
 
