@@ -135,6 +135,7 @@ public static class Host
 				case UI2DSprite sprite2D when sprite2D.sprite2D != null: output.Append(" sprite=" + sprite2D.sprite2D.name); break;
 				case SpriteRenderer renderer when renderer.sprite != null: output.Append(" sprite=" + renderer.sprite.name); break;
 				case UnityEngine.UI.Text text: output.Append(" text=\"" + text.text + "\""); break;
+				case AudioSource audio when audio.isPlaying && audio.clip != null: output.Append(" audio=" + audio.clip.name); break;
 			}
 		output.Append('\n');
 		foreach (Transform child in go.transform) Show(child.gameObject, depth + 1, output);

@@ -143,7 +143,7 @@ public class LevelSelectionUIManager : MonoBehaviour {
 			introPanel.SetActive(false);
 			fader.FadeOut(0.3f,null);
 			if(!SoundController.Instance.IsMusicOff()
-				&& SoundController.Instance.MusicState != SoundController.PlayingState.Stopped)
+				&& SoundController.Instance.MusicState != SoundController.PlayingState.PlayingMainSceneBgm)
 			{
 				SoundController.Instance.PlayMainSceneMusic(true);
 			}
@@ -281,7 +281,7 @@ public class LevelSelectionUIManager : MonoBehaviour {
 		fader.FadeOut(0.5f);
 		yield return new WaitForSeconds(0.3f);
 		if(!SoundController.Instance.IsMusicOff()
-			&& SoundController.Instance.MusicState != SoundController.PlayingState.Stopped)
+			&& SoundController.Instance.MusicState != SoundController.PlayingState.PlayingMainSceneBgm)
 		{
 			SoundController.Instance.PlayMainSceneMusic(true);
 		}

@@ -120,6 +120,7 @@ public class MenuTests
     {
         Menu.Open(1);
         AudioSource music = SoundController.Instance.AudioSource;
+        Assert.Contains("audio=background", Menu.Show("SoundController"));
         TestHost.Run("press LevelSelectionUIManager ShowSettingPopup", "wait 1");
         Assert.Contains("BtnSoundOn", Menu.Show("SettingUI"));
 
@@ -139,6 +140,9 @@ public class MenuTests
 
         TestHost.Run("press LevelSelectionUIManager CloseSettingPopup", "wait 1");
         Assert.False(Menu.Shown("SettingUI"));
+
+        TestHost.Run("press LevelSelectionUIManager PlayGame", "wait 4", "press GameplayUI GoToHomeWithoutLog", "wait 6");
+        Assert.Contains("audio=background", Menu.Show("SoundController"));
     }
 
     [Theory]
