@@ -70,7 +70,7 @@ public class DailyMissionManager : MonoBehaviour
 			else
 			{
 				dailyMissionBox.SetActive(true);
-				backLight.SetActive(true);
+				backLight.SetActive(data.isWateringCompleted && data.isSecondMissionComplete && data.isThirdMissionComplete);
 			}
 		}
 		else

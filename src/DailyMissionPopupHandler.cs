@@ -136,6 +136,7 @@ public class DailyMissionPopupHandler : MonoBehaviour
         seedPartBtns.SetActive(false);
         seedPanelSideDeco.SetActive(false);
         missionPart.SetActive(true);
+        backBtn.SetActive(true);
 
 
         if (data.isWateringCompleted)
@@ -172,6 +173,7 @@ public class DailyMissionPopupHandler : MonoBehaviour
         //오늘 사용될 유닛과 라인에 대한 참조정보
         else
         {
+            secondMission.SetActive(true);
             switch (data.secondMissionType)
             {
                 case 0:
@@ -290,11 +292,14 @@ public class DailyMissionPopupHandler : MonoBehaviour
         seedNameText.gameObject.transform.SetLocalScaleXY(0, 0);
         
         haveStarted = false;
+        canBtnPush = true;
         
         //시드를 섞을 준비
         MakeRandomCandidateList();
-        // Ten seed objects are shared by the whole spin. They start above the view at
-        // seedCreate_startY and fall to seedCreate_endY.
+        // Ten seed objects are shared by the whole spin; those of an earlier opening are destroyed
+        // first. They start above the view at seedCreate_startY and fall to seedCreate_endY.
+        foreach (GameObject seed in movingSeedList) Destroy(seed);
+        movingSeedList.Clear();
         movingSeedList.Enqueue(Instantiate(startSeed, new Vector3(0, seedCreate_startY, 0), Quaternion.identity, seedParentPart.transform));
         movingSeedList.Enqueue(Instantiate(startSeed, new Vector3(0, seedCreate_startY, 0), Quaternion.identity, seedParentPart.transform));
         movingSeedList.Enqueue(Instantiate(startSeed, new Vector3(0, seedCreate_startY, 0), Quaternion.identity, seedParentPart.transform));
@@ -335,6 +340,7 @@ public class DailyMissionPopupHandler : MonoBehaviour
         foreach (var seed in movingSeedList)
         {
             seed.transform.SetLocalPositionY( seedCreate_startY);
+            seed.transform.localScale = startSeed.transform.localScale;
         }
         
         // On a re-spin the centre seed is also blanked and moved to seedCreate_middleY. That field
@@ -358,7 +364,7 @@ public class DailyMissionPopupHandler : MonoBehaviour
         wheelStartBtn.SetActive(false);
         SoundController.Instance.PlaySound(SoundController.Instance.button);
         
-        StartCoroutine(CheckWorkingTime());
+        StartCoroutine("CheckWorkingTime");
         StartCoroutine(CoStartWheel());
     }
 
@@ -394,6 +400,7 @@ public class DailyMissionPopupHandler : MonoBehaviour
             // keep cycling instead of running dry.
             GameObject _seed =  movingSeedList.Dequeue();
             seedNum = candidateSeedList.Dequeue();
+            int _seedNum = seedNum;
             _seed.GetComponent<UISprite>().spriteName = ReferenceBook.GetSeedSpriteName(seedNum, "idle");
 
             _seed.transform.DOLocalMoveY(seedCreate_endY, wheelSpeed).SetEase(Ease.OutBack)
@@ -401,10 +408,8 @@ public class DailyMissionPopupHandler : MonoBehaviour
                 {
                     _seed.transform.SetLocalPositionY(seedCreate_startY);
                     movingSeedList.Enqueue(_seed);
-                    // The callback reads the field seedNum when it runs, not the value it had when
-                    // this tween began, so the id put back at the tail can differ from the one
-                    // shown on this seed.
-                    candidateSeedList.Enqueue(seedNum);
+                    // The id shown on this seed goes back, not the field's later value.
+                    candidateSeedList.Enqueue(_seedNum);
                 });
 
             // Before the random threshold the spin speeds up: the tween time shrinks by 0.85 per
@@ -438,14 +443,14 @@ public class DailyMissionPopupHandler : MonoBehaviour
         resultSeed.transform.SetLocalScaleXY(9f, 9f);
         
         // The result seed stays at y 0 and is not reset to the start height. InitMovingSeeds puts
-        // it back at the top before a re-spin.
+        // it back at the top, at the pool's scale, before a re-spin.
         resultSeed.transform.DOLocalMoveY(0f, wheelSpeed * 0.7f).SetEase(Ease.OutBack)
             .OnComplete(() =>
             {
                 movingSeedList.Enqueue(resultSeed);
                 SoundController.Instance.PlaySound(SoundController.Instance.tada);
                 seedBackLight.SetActive(true);
-                StopCoroutine(CheckWorkingTime());
+                StopCoroutine("CheckWorkingTime");
 
                 seedShuffler.transform.DOLocalMoveX(-1350, 1f).OnComplete(() =>
                 {
@@ -500,8 +505,8 @@ public class DailyMissionPopupHandler : MonoBehaviour
     
     public void PushGetThisSeedBtn()
     {
-        // canBtnPush blocks repeated taps while the grant or the ad re-spin is running. Only the
-        // re-spin set-up turns it back on.
+        // canBtnPush blocks repeated taps while the grant or the ad re-spin is running. The wheel
+        // set-up, the re-spin set-up and a failed ad turn it back on.
         if (!canBtnPush)
         {
             return;
@@ -547,13 +552,16 @@ public class DailyMissionPopupHandler : MonoBehaviour
         if(!canBtnPush) return;  
         canBtnPush = false;
 
-        // canBtnPush is reset only when the ad succeeds. After a failed ad it stays false, so both
-        // buttons ignore taps.
+        // A watched ad re-spins; after a failed ad both buttons take taps again.
         AdManager.ShowVideo("ReplaySeedWheelOnDailyMission", success =>
         {
             if (success)
             {
                 StartCoroutine(CoReStartWheelSetUp());
+            }
+            else
+            {
+                canBtnPush = true;
             }
         });
     }

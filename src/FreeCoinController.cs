@@ -84,7 +84,7 @@ public class FreeCoinController : MonoBehaviour
     {
         btnCollider.enabled = false;
 
-        // If no video is available, the collider stays disabled and nothing else happens.
+        // If no video is available or it was not watched, the button takes taps again.
         if (Context.AdManager.IsPossibleToShowVideo())
         {
             Context.AdManager.ShowVideo("WatchingAdOnMainScene", (success) =>
@@ -93,7 +93,15 @@ public class FreeCoinController : MonoBehaviour
                 {
                     PlayFlyingCoinOnMainScene();
                 }   
+                else
+                {
+                    btnCollider.enabled = true;
+                }
             });
+        }
+        else
+        {
+            btnCollider.enabled = true;
         }
     }
 
@@ -111,7 +119,8 @@ public class FreeCoinController : MonoBehaviour
 
         if (isDouble)
         {
-            // With no video available on a double claim, both colliders stay disabled.
+            // With no video available on a double claim, both buttons take taps again, as after a
+            // failed ad.
             if (Context.AdManager.IsPossibleToShowVideo())
             {
                 Context.AdManager.ShowVideo("WatchingAdOnDailyMissionPopup", (success) =>
@@ -128,6 +137,11 @@ public class FreeCoinController : MonoBehaviour
                         btns[1].GetComponent<Collider>().enabled = true;
                     }
                 });
+            }
+            else
+            {
+                btns[0].GetComponent<Collider>().enabled = true;
+                btns[1].GetComponent<Collider>().enabled = true;
             }
         }
         else

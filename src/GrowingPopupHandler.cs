@@ -410,13 +410,13 @@ public class GrowingPopupHandler : MonoBehaviour
 
             if (System.DateTime.Now > levelCompleteTime)
             {
-                StopCoroutine(UpdateTimer());
+                StopCoroutine("UpdateTimer");
                 StartCoroutine(SetButtonActive(false, false, true, false, isNew));
             }
 
             else
             {
-                StartCoroutine(UpdateTimer());
+                StartCoroutine("UpdateTimer");
 
                 // 하루에 두 번 광고 시청이 다 끝난 상태
                 if (growingData.adWatchingTimes > 1)
@@ -484,7 +484,7 @@ public class GrowingPopupHandler : MonoBehaviour
         {
             adVideoButton.SetActive(false);
             coinUseButton.SetActive(true); //코인 시간단축 버튼
-            StartCoroutine(UpdateTimer());
+            StartCoroutine("UpdateTimer");
         }
     }
 
@@ -616,8 +616,7 @@ public class GrowingPopupHandler : MonoBehaviour
         // 8개 이상 보유 중이면 보유한 시드도 줄 수 있다.
         int givingSeedNum;
         // Redraws until an unowned seed comes up. With fewer than 8 owned, owned picks are
-        // rejected, so this loops forever if every giveable seed is already owned or the list is
-        // empty.
+        // rejected unless every giveable seed is already owned. An empty list throws.
         while (true)
         {
             int randIndex = Random.Range(0, giveableSeeds.Count);
@@ -625,7 +624,7 @@ public class GrowingPopupHandler : MonoBehaviour
 
             if (havingSeed[pickedSeed.item_num])
             {
-                if (seedNumIhave >= 8)
+                if (seedNumIhave >= 8 || seedNumIhave == giveableSeeds.Count)
                 {
                     givingSeedNum = pickedSeed.item_num;
                     break;

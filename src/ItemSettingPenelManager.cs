@@ -180,9 +180,9 @@ public class ItemSettingPenelManager : MonoBehaviour {
 		case 1:
 			int current = PlayerPrefs.GetInt(ReferenceBook.USING_CHARACTER, 0);
 			// A saved character that is not on sale falls back to item 0. The saved value is a
-			// characterItems index and is used as a list position only when it is on sale.
+			// characterItems index; browsing starts from its position in saleCharacterList.
 			if (ReferenceBook.characterItems [current].item_isOnSale) {
-				showingItemNum = current;
+				showingItemNum = saleCharacterList.IndexOf(ReferenceBook.characterItems [current]);
 				itemImages[1].spriteName = ReferenceBook.characterItems[current].item_name + "idle";
 				itemNameLabel.text = ReferenceBook.characterItems [current].item_showing_name;
 
@@ -319,9 +319,8 @@ public class ItemSettingPenelManager : MonoBehaviour {
 				bonusSeedBadge.SetActive (false);
 			}
 
-			// This compares the sale-list position with the saved USING_CHARACTER value, so it
-			// matches only when the two numbering schemes agree.
-			if(showingItemNum == PlayerPrefs.GetInt(ReferenceBook.USING_CHARACTER, 0)){
+			// The saved USING_CHARACTER value is a characterItems index, like item_num.
+			if(saleCharacterList[showingItemNum].item_num == PlayerPrefs.GetInt(ReferenceBook.USING_CHARACTER, 0)){
 				usingBtn.SetActive(true);
 				useBtn.SetActive(false);
 				buyBtn.SetActive(false);
@@ -413,11 +412,10 @@ public class ItemSettingPenelManager : MonoBehaviour {
 				PlayerPrefs.SetInt(ReferenceBook.USING_LINE, showingItemNum);
 				DWATTHelper.logEvent("BuyingLine", showingItemNum);
 			} else if(selectors[1].activeSelf){
-				// showingItemNum is used directly as a character index here, which is a sale-list
-				// position, unlike the item_num lookup used when browsing.
-				havingCharacterList[showingItemNum] = true;
+				// item_num maps the sale-list position to the characterItems index, as when browsing.
+				havingCharacterList[saleCharacterList[showingItemNum].item_num] = true;
 				PlayerPrefsX.SetBoolArray (ReferenceBook.HAVING_CHARACTERS, havingCharacterList);
-				PlayerPrefs.SetInt(ReferenceBook.USING_CHARACTER, showingItemNum);
+				PlayerPrefs.SetInt(ReferenceBook.USING_CHARACTER, saleCharacterList[showingItemNum].item_num);
 				DWATTHelper.logEvent("BuyingCh", showingItemNum);
 			} else {
 				havingBGList[showingItemNum] = true;
@@ -442,7 +440,7 @@ public class ItemSettingPenelManager : MonoBehaviour {
 		if (selectors [0].activeSelf) {
 			PlayerPrefs.SetInt(ReferenceBook.USING_LINE, showingItemNum);
 		} else if(selectors[1].activeSelf){
-			PlayerPrefs.SetInt(ReferenceBook.USING_CHARACTER, showingItemNum);
+			PlayerPrefs.SetInt(ReferenceBook.USING_CHARACTER, saleCharacterList[showingItemNum].item_num);
 		} else {
 			PlayerPrefs.SetInt(ReferenceBook.USING_BG, showingItemNum);
 		}
@@ -497,12 +495,12 @@ public class ItemSettingPenelManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Raises the global AudioListener volume from 0 to its starting value over 1 second, which
-	/// affects every sound, not only the preview.
+	/// Raises the global AudioListener volume from 0 to full over 1 second, which affects every
+	/// sound, not only the preview.
 	/// </summary>
 	IEnumerator FadeIn(){
 		float elapsedTime = 0f;
-		float originVolume = AudioListener.volume;
+		float originVolume = 1f;
 		float currentVolume = originVolume;
 		
 		while (elapsedTime < 1f) {

@@ -175,6 +175,7 @@ public class MenuRulesTests
         TestHost.Run("scene FirstScene", "wait 0.5");
 
         Assert.Equal(box, Menu.Shown("DailyMissionBox"));
+        Assert.False(Menu.Shown("BackLight"));
         Assert.Equal(daysAgo > 0 ? DateTime.Now.Date : missions.missionDate.Date, Menu.Missions.missionDate.Date);
         Assert.Equal(daysAgo <= 0 && received, Menu.Missions.isRewardReceived);
     }
@@ -198,6 +199,7 @@ public class MenuRulesTests
 
             Assert.Equal(missions.reward * times, Menu.Coins);
             Assert.Equal(video, Menu.Missions.isRewardReceived);
+            Assert.Equal(!video, GameObject.Find("GetBtn")?.GetComponent<Collider>().enabled ?? false);
         }
         finally { AdManagerV3.VideoAvailable = true; }
     }

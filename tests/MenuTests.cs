@@ -192,13 +192,16 @@ public class MenuTests
         TestHost.Run("press ItemSettingUI SelectBGTab", "press ItemSettingUI PushNextButton");
         Assert.Equal("bgm_PURPLE_SKY", preview.clip.name);
         Assert.True(preview.isPlaying && !music.isPlaying);
+        TestHost.Run("wait 1");
+        Assert.Equal(1f, AudioListener.volume);
 
         TestHost.Run("press ItemSettingUI SelectStoreTab");
         Assert.False(Menu.Shown("SelectBasicPart"));
         Assert.True(Menu.Shown("StorePopup"));
 
-        TestHost.Run("press ItemSettingUI SelectBGTab", "press ItemSettingUI Close", "wait 1");
+        TestHost.Run("press ItemSettingUI SelectBGTab", "press ItemSettingUI PushNextButton", "press ItemSettingUI Close", "wait 1");
         Assert.False(Menu.Shown("ItemSettingUI"));
+        Assert.Equal(1f, AudioListener.volume);
         Assert.True(music.isPlaying && !preview.isPlaying);
         Assert.Same(SoundController.Instance.background.clip, music.clip);
     }
@@ -368,7 +371,11 @@ public class MenuTests
 
         TestHost.Run("press DailyMissionManager PushDailyMissionBox", "wait 1");
         Assert.False(Menu.Shown("MissionPart"));
-        TestHost.Run("press DailyMissionPopup PushStartBtn", "wait 12", "press DailyMissionPopup PushOneMoreTimeBtn", "wait 2");
+        TestHost.Run("press DailyMissionPopup PushStartBtn", "wait 12");
+        AdManagerV3.VideoAvailable = false;
+        TestHost.Run("press DailyMissionPopup PushOneMoreTimeBtn");
+        AdManagerV3.VideoAvailable = true;
+        TestHost.Run("press DailyMissionPopup PushOneMoreTimeBtn", "wait 2");
         Assert.True(Menu.Shown("WheelStartBtn"));
 
         TestHost.Run("press DailyMissionPopup PushStartBtn", "wait 12");
@@ -382,6 +389,21 @@ public class MenuTests
         Assert.Equal(1, PlayerPrefs.GetInt(ReferenceBook.DAILY_MISSION_DAYS));
         Assert.True(Menu.Missions.isRewardReceived);
         Assert.False(Menu.Shown("DailyMissionPopup") || Menu.Shown("DailyMissionBox"));
+
+        // Later days in the same session: the wheel again, then the list with no second mission, then with one.
+        DataSaver.saveData(missions, ReferenceBook.DAILY_MISSION_DATA);
+        TestHost.Run("press DailyMissionManager PushDailyMissionBox", "wait 1", "press DailyMissionPopup PushStartBtn", "wait 12",
+            "press DailyMissionPopup PushGetThisSeedBtn", "wait 4");
+        Assert.Equal(2, PlayerPrefs.GetInt(ReferenceBook.DAILY_MISSION_DAYS));
+        missions.isWateringCompleted = false;
+        missions.secondMissionType = -1;
+        DataSaver.saveData(missions, ReferenceBook.DAILY_MISSION_DATA);
+        TestHost.Run("press DailyMissionManager PushDailyMissionBox", "wait 1");
+        Assert.True(Menu.Shown("BackBtn") && !Menu.Shown("SecondMission"));
+        missions.secondMissionType = 0;
+        DataSaver.saveData(missions, ReferenceBook.DAILY_MISSION_DATA);
+        TestHost.Run("press DailyMissionPopup Close", "wait 1", "press DailyMissionManager PushDailyMissionBox", "wait 1");
+        Assert.True(Menu.Shown("SecondMission"));
     }
 
     [Fact]

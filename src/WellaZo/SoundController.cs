@@ -365,7 +365,8 @@ namespace WellaZo
             float duration = 1f;
             float elapsedTime = 0f;
 
-            float originVolume = AudioListener.volume;
+            // Full volume, not the current one, which an unfinished fade leaves lowered.
+            float originVolume = 1f;
             float currentVolume = originVolume;
 
             while (elapsedTime < duration)
