@@ -38,6 +38,7 @@ public class Director : MonoBehaviour
         if (Instance)
         {
             DestroyImmediate(gameObject);
+            return;
         }
         else
         {

@@ -61,6 +61,7 @@ public class GameplayUIManager : MonoBehaviour
     void OnDisable()
     {
         GameManager.GameEnded -= OnGameEnded;
+        AdDisplayer.CompleteRewardedAdToEarnCoins -= OnCompleteRewardedAdToEarnCoins;
     }
 
     void Start()
@@ -253,8 +254,9 @@ public class GameplayUIManager : MonoBehaviour
 
     public void WatchRewardedAd()
     {
-        // The handler unsubscribes itself on completion; if the ad never completes it stays
-        // attached, and each call adds one more subscription.
+        // The handler unsubscribes itself on completion, and on disable; an ad that never
+        // completed leaves one subscription, which the next call replaces.
+        AdDisplayer.CompleteRewardedAdToEarnCoins -= OnCompleteRewardedAdToEarnCoins;
         AdDisplayer.CompleteRewardedAdToEarnCoins += OnCompleteRewardedAdToEarnCoins;
         AdDisplayer.Instance.ShowRewardedAdToEarnCoins();
 

@@ -62,9 +62,9 @@ public class IntroManager : MonoBehaviour
         {
             counter += Time.deltaTime;
 
-            // Alpha goes from 0 to 1 over one second, so the screen fades in to opaque before it
-            // is turned off.
-            float alpha = Mathf.Lerp(0,1, (counter / duration));
+            // Alpha goes from 1 to 0 over one second, so the screen fades out before it is turned
+            // off.
+            float alpha = Mathf.Lerp(1,0, (counter / duration));
 
             Debug.Log(alpha);
 

@@ -493,6 +493,7 @@ public class LevelManager : MonoBehaviour
         DestroyImmediate(rt);
         byte[] bytes = null;
         bytes = tx.EncodeToPNG();
+        Destroy(tx);
 
         string screenshotFilename = ScreenshotPath(levelNumber);
 
@@ -904,6 +905,7 @@ public class LevelManager : MonoBehaviour
     {
         StreamReader reader = new StreamReader(JsonPath());
         String[]     tmp    = reader.ReadToEnd().Split(';');
+        reader.Close();
         for (int i = 0; i < tmp.Length; i++)
         {
             string toJasonString = JsonEnterConvert(tmp[i].ToCharArray());
@@ -945,9 +947,8 @@ public class LevelManager : MonoBehaviour
     {
         StringBuilder jsonBuff = new StringBuilder();
 
-        // Inputs shorter than two characters are returned unformatted. A char array's ToString
-        // gives its type name, not its characters.
-        if (json == null || json.Length < 2) return (json != null ? json.ToString() : null);
+        // Inputs shorter than two characters are returned unformatted.
+        if (json == null || json.Length < 2) return (json != null ? new string(json) : null);
 
         int    i, len      = json.Length;
         char   c;

@@ -10,12 +10,12 @@ public class randomPanelLights : MonoBehaviour
 {
     void OnEnable()
     {
-        StartCoroutine(ChangeLightColor());
+        StartCoroutine("ChangeLightColor");
     }
 
     void OnDisable()
     {
-        StopCoroutine(ChangeLightColor());
+        StopCoroutine("ChangeLightColor");
     }
 
     IEnumerator ChangeLightColor()

@@ -112,12 +112,12 @@ public class RandomSeedPopupHandler : MonoBehaviour
 		
         // CheckWorkingTime advances workingTime, which the spin loop reads to decide when to slow
         // down.
-        StartCoroutine(CheckWorkingTime());
+        StartCoroutine("CheckWorkingTime");
         StartCoroutine(CoStartWheel());
     }
 
     /// <summary>
-    /// Resets every pooled seed to the top row. After the first spin, sprites are blanked so faces
+    /// Resets every pooled seed to the top row and the pool's scale. After the first spin, sprites are blanked so faces
     /// from the last spin do not flash.
     /// </summary>
     void InitMovingSeeds()
@@ -125,6 +125,7 @@ public class RandomSeedPopupHandler : MonoBehaviour
         foreach (var item in movingSeedList)
         {
             item.transform.SetLocalPositionY(seedCreate_startY);
+            item.transform.localScale = startSeed.transform.localScale;
         }
 
         if (haveStarted)
@@ -166,6 +167,7 @@ public class RandomSeedPopupHandler : MonoBehaviour
         {
             var com = movingSeedList.Dequeue();
             seedNum = candidateSeedList.Dequeue();
+            int comNum = seedNum;
 
             com.GetComponent<UISprite>().spriteName = ReferenceBook.GetSeedSpriteName(seedNum, "idle");
 
@@ -176,7 +178,7 @@ public class RandomSeedPopupHandler : MonoBehaviour
                 {
                     com.transform.SetLocalPositionY(seedCreate_startY);
                     movingSeedList.Enqueue(com);
-                    candidateSeedList.Enqueue(seedNum);
+                    candidateSeedList.Enqueue(comNum);
                 });
             if (workingTime > wheelSlowStart)
             {
@@ -205,7 +207,7 @@ public class RandomSeedPopupHandler : MonoBehaviour
                 movingSeedList.Enqueue(resultSeed);
                 StartCoroutine(SeedGettingEffect());
 
-                StopCoroutine(CheckWorkingTime());
+                StopCoroutine("CheckWorkingTime");
                 resultText.text = ReferenceBook.characterItems[seedNum].item_showing_name;
                 seedPart.transform.DOLocalMoveY(72, 1f).OnComplete(
                     () =>
@@ -266,12 +268,12 @@ public class RandomSeedPopupHandler : MonoBehaviour
                     
                     SoundController.Instance.PlaySound(SoundController.Instance.whistle, true, 1);
                     
-                    // This callback fires once per child, so SetSecondBtnGroup runs as many times
-                    // as avocadoBody has children.
+                    // This callback fires once per child; only the first child's sets up the buttons.
                     item.gameObject.transform.DOScale(Vector3.one, 0.4f).SetEase(Ease.OutBack).OnComplete(
                         () =>
                         {
-                            SetSecondBtnGroup();
+                            if (item == avocadoBody.transform.GetChild(0))
+                                SetSecondBtnGroup();
                         });
                 }
             });

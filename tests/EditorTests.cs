@@ -103,12 +103,13 @@ public class EditorTests : IDisposable
     public void SeperateLevelFilesSplitsTheCombinedFile()
     {
         Directory.CreateDirectory("Assets/_DrawDotGame/Resources/Json");
-        File.WriteAllText(LevelManager.JsonPath(), string.Join(";", Enumerable.Range(1, 11).Select(n => "{\"levelNumber\":" + n + "}")));
+        File.WriteAllText(LevelManager.JsonPath(), string.Join(";", Enumerable.Range(1, 11).Select(n => "{\"levelNumber\":" + n + "}")) + ";");
 
         editor.SeperateLevelFiles();
 
         Assert.Equal("\n{\n\t\"levelNumber\":1\n}", File.ReadAllText(Level(1)));
         Assert.Equal("\n{\n\t\"levelNumber\":11\n}", File.ReadAllText(Level(11)));
+        Assert.Equal("", File.ReadAllText(Level(12)));
     }
 
     [Fact]

@@ -134,7 +134,7 @@ public class PartsTests
     }
 
     [Fact]
-    public void IntroManagerFadesItsScreenInThenTurnsItAndItsCameraOff()
+    public void IntroManagerFadesItsScreenOutThenTurnsItAndItsCameraOff()
     {
         TestHost.Boot();
         TestHost.Run("scene LevelEditor");
@@ -147,7 +147,9 @@ public class PartsTests
         TestHost.Run("wait 0.1");
         Assert.True(intro.fadeScreen.activeSelf);
         intro.Fadeout();
-        TestHost.Run("wait 1");
+        TestHost.Run("wait 0.6");
+        Assert.InRange(intro.fadeScreen.GetComponent<SpriteRenderer>().color.a, 0.8f, 1f);
+        TestHost.Run("wait 0.4");
         Assert.InRange(intro.fadeScreen.GetComponent<SpriteRenderer>().color.a, 0.3f, 0.7f);
         TestHost.Run("wait 0.6");
         Assert.False(intro.fadeScreen.activeSelf);

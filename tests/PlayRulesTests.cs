@@ -201,6 +201,7 @@ public class PlayRulesTests : IDisposable
         Assert.Contains(sign, again);
         Assert.Equal(coins, ReferenceBook.CoinInt);
         Assert.Contains("StartButton (0, -417)", start);
+        foreach (Transform seed in GameObject.Find("Seeds").transform) Assert.Equal(Vector3.one, seed.localScale);
     }
 
     [Theory]

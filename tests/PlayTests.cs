@@ -301,6 +301,12 @@ public class PlayTests : IDisposable
         AdManagerV3.VideoAvailable = false;
         TestHost.Run("press GameplayUI WatchRewardedAd");
         Assert.Equal(AdDisplayer.Instance.rewardedHearts, ReferenceBook.CoinInt);
+
+        AdManagerV3.VideoAvailable = true;
+        TestHost.Run("press GameplayUI GoToHomeWithoutLog");
+        Play.Level(1, boot: false);
+        TestHost.Run("draw 204 810 1500 324", "wait 5", "press GameplayUI WatchRewardedAd", "wait 1");
+        Assert.DoesNotContain(Play.Log, l => l.Contains("couldn't be started"));
     }
 }
 
