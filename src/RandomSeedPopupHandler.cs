@@ -117,8 +117,8 @@ public class RandomSeedPopupHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// Resets every pooled seed to the top row and the pool's scale. After the first spin, sprites are blanked so faces
-    /// from the last spin do not flash.
+    /// Resets every pooled seed to the top row and the pool's scale. After the first spin, sprites
+    /// are blanked so faces from the last spin do not flash.
     /// </summary>
     void InitMovingSeeds()
     {
