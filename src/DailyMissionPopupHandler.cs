@@ -321,14 +321,14 @@ public class DailyMissionPopupHandler : MonoBehaviour
         // characterItems holds at least 20 such items.
         while (candidateSeedList.Count < 20)
         {
-            int newInt = Random.Range(0, ReferenceBook.characterItems.Count);
-            if (candidateSeedList.Contains(newInt) || ReferenceBook.characterItems[newInt].item_isOnSale)
+            int candidate = Random.Range(0, ReferenceBook.characterItems.Count);
+            if (candidateSeedList.Contains(candidate) || ReferenceBook.characterItems[candidate].item_isOnSale)
             {
 
             }
             else
             {
-                candidateSeedList.Enqueue(newInt);
+                candidateSeedList.Enqueue(candidate);
             }
         }
     }

@@ -505,11 +505,11 @@ public class GameplayUIManager : MonoBehaviour
 
         // An active pot growth blocks the popup regardless of the saved seen flag; missing data
         // counts as not growing.
-        GrowingData Gd = DataSaver.loadData<GrowingData>(ReferenceBook.GROWING_DATA_NAME);
+        GrowingData growingData = DataSaver.loadData<GrowingData>(ReferenceBook.GROWING_DATA_NAME);
 
-        if (Gd != null)
+        if (growingData != null)
         {
-            if (Gd.isGrowing)
+            if (growingData.isGrowing)
                 return false;
         }
 

@@ -519,9 +519,9 @@ public class GrowingPopupHandler : MonoBehaviour
 
     IEnumerator UpdateTimer()
     {
-        bool isTrue = true;
+        bool isCounting = true;
 
-        while (isTrue)
+        while (isCounting)
         {
             TimeSpan remainTime = levelCompleteTime - DateTime.Now;
             if (remainTime < TimeSpan.Zero)
@@ -556,7 +556,7 @@ public class GrowingPopupHandler : MonoBehaviour
                 }
 
                 // Ends the loop so the buttons are switched only once.
-                isTrue = false;
+                isCounting = false;
             }
             yield return new WaitForSeconds(1f);
         }

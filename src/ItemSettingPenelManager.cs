@@ -450,10 +450,10 @@ public class ItemSettingPenelManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Creates an ownership array of length gili with only the default item 0 owned.
+	/// Creates an ownership array of the given length with only the default item 0 owned.
 	/// </summary>
-	bool[] GetDefaultArray( int gili){
-		bool[] _arr = new bool[gili];
+	bool[] GetDefaultArray( int length){
+		bool[] _arr = new bool[length];
 
 		for (int i = 0; i < _arr.Length; i++) {
 			if(i == 0){

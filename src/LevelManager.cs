@@ -848,20 +848,20 @@ public class LevelManager : MonoBehaviour
             StringBuilder str = new StringBuilder(levelsSolved);
             string[]      lvs = str.ToString().Split(';');
 
-            foreach (string i in lvs)
+            foreach (string solvedLevel in lvs)
             {
                 // A level that is already in the list returns early, so it never appears twice.
                 // int.Parse throws if any entry is not a number.
-                if (int.Parse(i) == level)
+                if (int.Parse(solvedLevel) == level)
                 {
                     return;
                 }
             }
 
             List<int> levelSets = new List<int>();
-            foreach (string un in lvs)
+            foreach (string solvedLevel in lvs)
             {
-                levelSets.Add(int.Parse(un));
+                levelSets.Add(int.Parse(solvedLevel));
             }
 
             levelSets.Add(level);
@@ -904,11 +904,11 @@ public class LevelManager : MonoBehaviour
     public void SeperateLevelFiles() // 통파일에서 낱개로 저장.
     {
         StreamReader reader = new StreamReader(JsonPath());
-        String[]     tmp    = reader.ReadToEnd().Split(';');
+        String[]     levelTexts = reader.ReadToEnd().Split(';');
         reader.Close();
-        for (int i = 0; i < tmp.Length; i++)
+        for (int i = 0; i < levelTexts.Length; i++)
         {
-            string toJasonString = JsonEnterConvert(tmp[i].ToCharArray());
+            string toJasonString = JsonEnterConvert(levelTexts[i].ToCharArray());
 
             if (!File.Exists(JsonFilesPath(i + 1)))
             {

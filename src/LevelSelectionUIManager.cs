@@ -59,7 +59,7 @@ public class LevelSelectionUIManager : MonoBehaviour {
 	public GameObject growUpYourPotPopup;
 	GrowingData myPotData;
     DateTime levelCompleteTime;
-    DateTime lastCompleteTime;
+    DateTime growingStartTime;
 
 	[HideInInspector]
 	public bool isAfterFreeGivePot;
@@ -245,9 +245,9 @@ public class LevelSelectionUIManager : MonoBehaviour {
 		myPotData = DataSaver.loadData<GrowingData>(ReferenceBook.GROWING_DATA_NAME);
 		// A missing or unparsable start time leaves the default DateTime with year 1, which the
 		// year check below treats as no pot growing.
-		DateTime.TryParse(myPotData.growingStartTime, out lastCompleteTime);
+		DateTime.TryParse(myPotData.growingStartTime, out growingStartTime);
 
-		if(lastCompleteTime.Year < 2018){
+		if(growingStartTime.Year < 2018){
 			if(wateringNotofyingIcon.activeSelf){
 				wateringNotofyingIcon.SetActive(false);
 			}
@@ -255,7 +255,7 @@ public class LevelSelectionUIManager : MonoBehaviour {
 		}
         // Growth takes 12 hours, minus 2 per watched ad and minus 12 per stored water: 2 ads and
         // no water give 8 hours after the start time.
-        levelCompleteTime = lastCompleteTime.AddHours(12-(myPotData.adWatchingTimes*2)-(myPotData.havingWater*12));
+        levelCompleteTime = growingStartTime.AddHours(12-(myPotData.adWatchingTimes*2)-(myPotData.havingWater*12));
         if (DateTime.Now > levelCompleteTime) {
             // The icon stays hidden while the growing popup is open.
             if (! wateringNotofyingIcon.activeSelf && ! growingPopup.gameObject.activeSelf) {

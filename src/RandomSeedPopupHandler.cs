@@ -89,18 +89,18 @@ public class RandomSeedPopupHandler : MonoBehaviour
         
         while(candidateSeedList.Count < 30)
         {
-            // The int overload of Random.Range excludes the maximum, so num falls in 0 to Count -
+            // The int overload of Random.Range excludes the maximum, so candidate falls in 0 to Count -
             // 1.
-            int num = UnityEngine.Random.Range(0, ReferenceBook.characterItems.Count);
+            int candidate = UnityEngine.Random.Range(0, ReferenceBook.characterItems.Count);
             
             // Skips duplicates, indices listed in nonRandomSeedTarget and the player's current
             // seed.
-            if(candidateSeedList.Contains(num) || ReferenceBook.nonRandomSeedTarget.Contains(num) || num == GameManager.seedInfo.item_num)
+            if(candidateSeedList.Contains(candidate) || ReferenceBook.nonRandomSeedTarget.Contains(candidate) || candidate == GameManager.seedInfo.item_num)
             {
                 continue;
             }
 
-            candidateSeedList.Enqueue(num);
+            candidateSeedList.Enqueue(candidate);
         }
     }
 
@@ -165,20 +165,20 @@ public class RandomSeedPopupHandler : MonoBehaviour
         // step, and about nine steps take 0.61 to 3, which ends the loop.
         while (wheelSpeed < 3)
         {
-            var com = movingSeedList.Dequeue();
+            var movingSeed = movingSeedList.Dequeue();
             seedNum = candidateSeedList.Dequeue();
-            int comNum = seedNum;
+            int movingSeedNum = seedNum;
 
-            com.GetComponent<UISprite>().spriteName = ReferenceBook.GetSeedSpriteName(seedNum, "idle");
+            movingSeed.GetComponent<UISprite>().spriteName = ReferenceBook.GetSeedSpriteName(seedNum, "idle");
 
             // A seed returns to the pool only when its tween finishes. Steps come every quarter of
             // the current duration, so several seeds are in flight at once.
-            com.transform.DOLocalMoveY(seedCreate_endY, wheelSpeed).SetEase(Ease.OutBack).OnComplete(
+            movingSeed.transform.DOLocalMoveY(seedCreate_endY, wheelSpeed).SetEase(Ease.OutBack).OnComplete(
                 () =>
                 {
-                    com.transform.SetLocalPositionY(seedCreate_startY);
-                    movingSeedList.Enqueue(com);
-                    candidateSeedList.Enqueue(comNum);
+                    movingSeed.transform.SetLocalPositionY(seedCreate_startY);
+                    movingSeedList.Enqueue(movingSeed);
+                    candidateSeedList.Enqueue(movingSeedNum);
                 });
             if (workingTime > wheelSlowStart)
             {

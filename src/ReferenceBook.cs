@@ -255,14 +255,14 @@ public class Item
     /// <summary>
     /// Defaults describe a basic item on sale with number 0.
     /// </summary>
-    public Item(string n, string sn, int p, bool sale = true, int num = 0, bool gp = false, SEED_LEVEL seedLevel = SEED_LEVEL.BASIC)
+    public Item(string name, string showingName, int price, bool isOnSale = true, int num = 0, bool isGoldPot = false, SEED_LEVEL seedLevel = SEED_LEVEL.BASIC)
     {
-        item_name = n;
-        item_showing_name = sn;
-        item_price = p;
-        item_isOnSale = sale;
+        item_name = name;
+        item_showing_name = showingName;
+        item_price = price;
+        item_isOnSale = isOnSale;
         item_num = num;
-        item_isGoldPot = gp;
+        item_isGoldPot = isGoldPot;
         seed_level = seedLevel;
     }
 }

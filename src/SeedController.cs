@@ -10,20 +10,20 @@ public class SeedController : BallController
 	{	
 		gameManager = FindObjectOfType<GameManager>();	
 		rigid2D = GetComponent<Rigidbody2D>();
-		int num = 0;
+		int characterIndex = 0;
 		// A character free trial overrides the saved choice. The same index feeds both the sprite
 		// and seedInfo, so they stay matched.
 		if (Director.currentFreeType == Director.FREE_TRY_TYPE.CHARACTER)
 		{
-			num = Director.Instance.freeTrialItemIndex;
+			characterIndex = Director.Instance.freeTrialItemIndex;
 		}
 		else
 		{
-			num = PlayerPrefs.GetInt(ReferenceBook.USING_CHARACTER, 0);
+			characterIndex = PlayerPrefs.GetInt(ReferenceBook.USING_CHARACTER, 0);
 		}
 
-		GetComponent<SpriteRenderer>().sprite = ReferenceBook.getSeedFaceSprite(num, "idle");
-		GameManager.seedInfo = ReferenceBook.characterItems[num];
+		GetComponent<SpriteRenderer>().sprite = ReferenceBook.getSeedFaceSprite(characterIndex, "idle");
+		GameManager.seedInfo = ReferenceBook.characterItems[characterIndex];
 	}
 
 	public override void MoveByFan(FAN_DIRECTION direction, float fanSpeed = 0.0f)

@@ -18,10 +18,10 @@ public class WireDestroyer : MonoBehaviour
             {
                 // Set before destroying wires so a second contact during the shrink does nothing.
                 isScaled = true;
-                WireController[] squeals = GameObject.FindObjectsOfType<WireController>();
-                foreach (WireController squeal in squeals)
+                WireController[] wires = GameObject.FindObjectsOfType<WireController>();
+                foreach (WireController wire in wires)
                 {
-                    Destroy(squeal.gameObject);
+                    Destroy(wire.gameObject);
                 }
                 StartCoroutine(ScaleDown());
             }
