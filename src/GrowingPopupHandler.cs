@@ -400,7 +400,6 @@ public class GrowingPopupHandler : MonoBehaviour
         if (growingData.isGoldPot && growingData.growingLevel < 7 || !growingData.isGoldPot && growingData.growingLevel < 5)
         {
             DateTime dateTime;
-            dateTime = new DateTime();
             DateTime.TryParse(growingData.growingStartTime, out dateTime);
 
             // Stage length in hours is 12 - 2 per ad - 12 if watered. Example: one ad, no water
@@ -637,9 +636,7 @@ public class GrowingPopupHandler : MonoBehaviour
         }
 
         // 화분 재배 완료 카운트
-        int growingTimes = 0;
-
-        growingTimes = PlayerPrefs.GetInt(ReferenceBook.GROWING_TIMES, 0);
+        int growingTimes = PlayerPrefs.GetInt(ReferenceBook.GROWING_TIMES, 0);
         growingTimes++;
         PlayerPrefs.SetInt(ReferenceBook.GROWING_TIMES, growingTimes);
         DWATTHelper.logEvent("SeedPotComplete", growingData.isGoldPot, growingTimes);

@@ -491,8 +491,7 @@ public class LevelManager : MonoBehaviour
         RenderTexture.active = null;
 
         DestroyImmediate(rt);
-        byte[] bytes = null;
-        bytes = tx.EncodeToPNG();
+        byte[] bytes = tx.EncodeToPNG();
         Destroy(tx);
 
         string screenshotFilename = ScreenshotPath(levelNumber);
@@ -644,7 +643,7 @@ public class LevelManager : MonoBehaviour
                         {
                             GrassData data = new GrassData();
                             
-                            data.patternType = (int)grass.GetComponent<DecoManager>().decoration_type;
+                            data.patternType = grass.GetComponent<DecoManager>().decoration_type;
                             data.position    = grass.transform.localPosition;
                             data.rotationZ   = grass.transform.rotation.eulerAngles.z;
                             data.scale       = grass.transform.localScale;
@@ -718,7 +717,7 @@ public class LevelManager : MonoBehaviour
             }
             
             GrassData grassData = new GrassData();
-            grassData.patternType = (int)grassObjs[i].GetComponent<DecoManager>().decoration_type;
+            grassData.patternType = grassObjs[i].GetComponent<DecoManager>().decoration_type;
             grassData.position    = grassObjs[i].transform.position;
             grassData.rotationZ   = grassObjs[i].transform.rotation.eulerAngles.z;
             grassData.scale       = grassObjs[i].transform.localScale;

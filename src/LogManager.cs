@@ -19,8 +19,7 @@ public static class LogManager
         if (AdManagerV3.Config == null || AdManagerV3.Config.GetZoneByCondition (situation, false) == null)
             return;
 
-        InterstitialZone zone;
-        zone = AdManagerV3.Config.GetZoneByCondition (situation, false);
+        InterstitialZone zone = AdManagerV3.Config.GetZoneByCondition (situation, false);
 
         bool shouldShow = false;
         if (!UncleBill.IsRich)

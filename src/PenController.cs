@@ -48,7 +48,7 @@ public class PenController : MonoBehaviour
 		sequence = DOTween.Sequence ();
 		// Cancels a running fadeOut so it cannot hide the brush after reactivation.
 		StopAllCoroutines ();
-		GetComponent<UISprite>().color = new Color32 ((byte)255, (byte)255, (byte)255, (byte)255);
+		GetComponent<UISprite>().color = new Color32 (255, 255, 255, 255);
 		SetMoving ();
 	}
 

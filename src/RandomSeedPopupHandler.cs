@@ -264,7 +264,7 @@ public class RandomSeedPopupHandler : MonoBehaviour
                 foreach (Transform item in avocadoBody.transform)
                 {
                     item.gameObject.transform.localScale = Vector3.zero;
-                    item.gameObject.gameObject.SetActive(true);
+                    item.gameObject.SetActive(true);
                     
                     SoundController.Instance.PlaySound(SoundController.Instance.whistle, true, 1);
                     
@@ -410,7 +410,7 @@ public class RandomSeedPopupHandler : MonoBehaviour
         foreach (Transform item in avocadoBody.transform)
         {
             item.gameObject.transform.localScale = Vector3.zero;
-            item.gameObject.gameObject.SetActive(false);
+            item.gameObject.SetActive(false);
         }
         
         avocadoBody.transform.DOLocalMoveX(-338, 0.6f);

@@ -10,7 +10,7 @@ public class SeedController : BallController
 	{	
 		gameManager = FindObjectOfType<GameManager>();	
 		rigid2D = GetComponent<Rigidbody2D>();
-		int characterIndex = 0;
+		int characterIndex;
 		// A character free trial overrides the saved choice. The same index feeds both the sprite
 		// and seedInfo, so they stay matched.
 		if (Director.currentFreeType == Director.FREE_TRY_TYPE.CHARACTER)
@@ -28,8 +28,6 @@ public class SeedController : BallController
 
 	public override void MoveByFan(FAN_DIRECTION direction, float fanSpeed = 0.0f)
 	{
-		float gravityScale = this.gameObject.transform.position.x;
-		float num = GetComponent<Rigidbody2D>().gravityScale;
 		switch (direction)
 		{
 		// Vertical fans set gravity scale straight to fanSpeed, so its size and sign decide the

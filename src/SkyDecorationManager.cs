@@ -59,7 +59,7 @@ public class SkyDecorationManager : MonoBehaviour
 
 			int randomNum = UnityEngine.Random .Range (0, defaultClouds.Length);
 			// The first cloud starts at x 0, so the sky is not empty on load.
-			GameObject cloud = (GameObject)Instantiate(defaultClouds [randomNum],new Vector3(0f, 0f, 10f),Quaternion.identity,this.gameObject.transform);
+			GameObject cloud = Instantiate(defaultClouds [randomNum],new Vector3(0f, 0f, 10f),Quaternion.identity,this.gameObject.transform);
 
 
 			mainCloud = cloud;
@@ -78,7 +78,7 @@ public class SkyDecorationManager : MonoBehaviour
 			cloudMovingSpeed = UnityEngine.Random.Range (90f, 120f);
 
 			int randomNum = UnityEngine.Random .Range (0, purpleClouds.Length);
-			GameObject cloud = (GameObject)Instantiate(purpleClouds [randomNum],new Vector3(0f, 0f, 10f),Quaternion.identity,this.gameObject.transform);
+			GameObject cloud = Instantiate(purpleClouds [randomNum],new Vector3(0f, 0f, 10f),Quaternion.identity,this.gameObject.transform);
 
 			mainCloud = cloud;
 			cloud.transform.DOLocalMoveX (19f, cloudMovingSpeed).OnComplete (() => {
@@ -103,7 +103,7 @@ public class SkyDecorationManager : MonoBehaviour
 			cloudMovingSpeed = UnityEngine.Random.Range (60f, 90f);
 
 			int randomNum = UnityEngine.Random .Range (0, grayClouds.Length);
-			GameObject cloud = (GameObject)Instantiate(grayClouds [randomNum],new Vector3(0f, 0f, 10f),Quaternion.identity,this.gameObject.transform);
+			GameObject cloud = Instantiate(grayClouds [randomNum],new Vector3(0f, 0f, 10f),Quaternion.identity,this.gameObject.transform);
 
 			mainCloud = cloud;
 			cloud.transform.DOLocalMoveX (19f, cloudMovingSpeed).OnComplete (() => {
@@ -132,7 +132,7 @@ public class SkyDecorationManager : MonoBehaviour
 			if (mainCloud.transform.localPosition.x > 2f)
 			{
 				int randomNum = UnityEngine.Random.Range(0, defaultClouds.Length);
-				GameObject cloud = (GameObject)Instantiate(defaultClouds[randomNum], new Vector3(-19f, 0f, 10f), Quaternion.identity, this.gameObject.transform);
+				GameObject cloud = Instantiate(defaultClouds[randomNum], new Vector3(-19f, 0f, 10f), Quaternion.identity, this.gameObject.transform);
 
 
 				mainCloud = cloud;
@@ -151,7 +151,7 @@ public class SkyDecorationManager : MonoBehaviour
 			if (mainCloud.transform.localPosition.x > 2f)
 			{
 				int randomNum = UnityEngine.Random.Range(0, purpleClouds.Length);
-				GameObject cloud = (GameObject)Instantiate(purpleClouds[randomNum], new Vector3(-19f, 0f, 10f), Quaternion.identity, this.gameObject.transform);
+				GameObject cloud = Instantiate(purpleClouds[randomNum], new Vector3(-19f, 0f, 10f), Quaternion.identity, this.gameObject.transform);
 
 				mainCloud = cloud;
 				cloud.transform.DOLocalMoveX (19f, cloudMovingSpeed * 2f).OnComplete (() => { 
@@ -166,7 +166,7 @@ public class SkyDecorationManager : MonoBehaviour
 			if (mainCloud.transform.localPosition.x > 2f)
 			{
 				int randomNum = UnityEngine.Random.Range (0, grayClouds.Length);
-				GameObject cloud = (GameObject)Instantiate(grayClouds [randomNum],new Vector3(-19f, 0f, 10f),Quaternion.identity,this.gameObject.transform);
+				GameObject cloud = Instantiate(grayClouds [randomNum],new Vector3(-19f, 0f, 10f),Quaternion.identity,this.gameObject.transform);
 
 				mainCloud = cloud;
 				cloud.transform.DOLocalMoveX (19f, cloudMovingSpeed * 2f).OnComplete (() => { 

@@ -263,7 +263,7 @@ namespace WellaZo
 			float vol = maxVolumeScale;
 			if( autoScaleVolume && sound.simultaneousPlayCount > 0)
 			{
-				vol /= (float)sound.simultaneousPlayCount;
+				vol /= sound.simultaneousPlayCount;
 			}
 
 			AudioSource.PlayOneShot( sound.clip, vol);

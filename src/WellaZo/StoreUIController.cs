@@ -18,7 +18,7 @@ namespace WellaZo
                 // The button listener captures this per-iteration local, so each button buys its
                 // own pack rather than the last one.
                 InAppPurchaser.CoinPack pack = InAppPurchaser.Instance.heartPacks[i];
-                GameObject packGo = (GameObject)GameObject.Instantiate(packPrefab, Vector3.zero, Quaternion.identity);
+                GameObject packGo = GameObject.Instantiate(packPrefab, Vector3.zero, Quaternion.identity);
                 Transform packT = packGo.transform;
 
                 // The prefab must have children named Value and PriceString, each with a Text
