@@ -7,7 +7,7 @@ using WellaZo;
 /// </summary>
 public class CollectionPopupHandler : MonoBehaviour
 {
-	const int ITEMS_PER_PAGE = 8;
+	public const int ITEMS_PER_PAGE = 8;
 
 	[HideInInspector]
 	public int currentCollecterPoint;

@@ -176,7 +176,7 @@ public class DailyMissionPopupHandler : MonoBehaviour
             secondMission.SetActive(true);
             switch (data.secondMissionType)
             {
-                case 0:
+                case (int)DailyMissionManager.SECOND_MISSION.SEED:
                     seedSprite.gameObject.SetActive(true);
                     notSeedSprite.gameObject.SetActive(false);
                     seedSprite.spriteName = ReferenceBook.GetSeedSpriteName(data.secondMissionTargetNum, "hit");
@@ -185,13 +185,13 @@ public class DailyMissionPopupHandler : MonoBehaviour
                     secondMissionText.text = "Win with " + ReferenceBook.characterItems[data.secondMissionTargetNum].item_showing_name;
                 break;
                 
-                case 1:
+                case (int)DailyMissionManager.SECOND_MISSION.BRUSH:
                     notSeedSprite.gameObject.SetActive(true); 
                     seedSprite.gameObject.SetActive(false);
                     notSeedSprite.spriteName = "day_icon_bg";
                     secondMissionText.text = "Win with " + ReferenceBook.lineItems[data.secondMissionTargetNum].item_showing_name;
                 break;
-                case 2:
+                case (int)DailyMissionManager.SECOND_MISSION.BG:
                     notSeedSprite.gameObject.SetActive(true); 
                     seedSprite.gameObject.SetActive(false);
                     notSeedSprite.spriteName = "day_icon_g";

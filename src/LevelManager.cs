@@ -347,7 +347,7 @@ public class LevelManager : MonoBehaviour
                 portalObject.GetComponent<PortalController>().myColor  = (PORTAL_COLOR)data.portalColor; // 포탈 칼러
 
                 // 포탈 스프라이트 칼러 설정
-                if (data.portalColor == 0)
+                if (data.portalColor == (int)PORTAL_COLOR.COLOR_1)
                 {
                     portalObject.transform.GetComponentInChildren<SpriteRenderer>().color = new Color32(255, 238, 4, 254);
                 }

@@ -133,7 +133,7 @@ public class SeedCollectionItem : MonoBehaviour
         PlayerPrefs.SetInt(ReferenceBook.USING_CHARACTER, myNum);
 		CollectionPopupHandler selfPage = gameObject.GetComponentInParent<CollectionPopupHandler>();
 		// Refreshes the page from its current point times 8.
-		selfPage.SetCollector(selfPage.currentCollecterPoint * 8);
+		selfPage.SetCollector(selfPage.currentCollecterPoint * CollectionPopupHandler.ITEMS_PER_PAGE);
 
     }
 }

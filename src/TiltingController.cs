@@ -22,7 +22,7 @@ public class TiltingController : MonoBehaviour
     {
 		int coin = PlayerPrefs.GetInt (ReferenceBook.COIN, 0);
 		// Below 10 coins the price icon hides and the icon dims to alpha 61 of 255.
-		if (coin < 10)
+		if (coin < ReferenceBook.TILT_PRICE)
 		{
 			hasEnoughMoney = false;
 
@@ -93,7 +93,7 @@ public class TiltingController : MonoBehaviour
 	{
 
 		int coin = PlayerPrefs.GetInt (ReferenceBook.COIN, 0);
-		if (coin < 10)
+		if (coin < ReferenceBook.TILT_PRICE)
 		{
 			hasEnoughMoney = false;
 
