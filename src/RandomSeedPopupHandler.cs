@@ -89,8 +89,8 @@ public class RandomSeedPopupHandler : MonoBehaviour
         
         while(candidateSeedList.Count < 30)
         {
-            // The int overload of Random.Range excludes the maximum, so candidate falls in 0 to Count -
-            // 1.
+            // The int overload of Random.Range excludes the maximum, so candidate falls in 0 to
+            // Count - 1.
             int candidate = UnityEngine.Random.Range(0, ReferenceBook.characterItems.Count);
             
             // Skips duplicates, indices listed in nonRandomSeedTarget and the player's current
